@@ -1,0 +1,8 @@
+namespace 認証関連
+{
+	public enum BlowfishStreamMode
+	{
+		Read = 0,
+		Write = 1,
+	}
+}

@@ -1,0 +1,13 @@
+namespace lantatia
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class Action番号 
+    {
+        public Action番号()
+        {
+
+        }
+    }
+}
