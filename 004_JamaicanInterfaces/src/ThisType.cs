@@ -10,7 +10,14 @@ namespace JamaicanInterfaces {
 		日本語,
 		中国語,
 		韓国語,
-		その他
+		その他,
+		指定なし,
+		漢字,
+		タミール語,
+		ENGLISH,
+		ROMAJI,
+		JAPANESE,
+		CHINESE
 	}
 
 	public enum 文字種{

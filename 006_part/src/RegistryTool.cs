@@ -923,7 +923,9 @@ namespace 認証関連
 			UNFIXUSE,	//体験版
 			FIXUSE,		//購入版
 			OTAMESI,	//お試し
-			REIGAI		//例外
+			REIGAI,		//例外
+			NONE,		//未登録（アンインストール後）
+			FIXED_USE = FIXUSE
 		}
 		/// <summary>
 		/// 購入者の情報

@@ -35,7 +35,11 @@ namespace 認証関連
 			CLOSE_TIMER,	// タイマーでコネクションでないので終了
 			ERRORBYNETWORK,  // エラー ネットワーク関連
 			INVALID_CDKEY,   //不正CD
-            BELVILIN_SERVER_ERROR  
+            BELVILIN_SERVER_ERROR,
+			OK_REGISTURE_SUCCESS = OK,
+			NG_NETWORK = ERRORBYNETWORK,
+			NG_SERVER_ERROR = BELVILIN_SERVER_ERROR,
+			OK_DELETE_SUCCESS16
 		}
 
 
@@ -48,7 +52,8 @@ namespace 認証関連
 			CLOSE,			//終了
 			FIXUSE,			//法人化へ
 			UNFIXUSE,		//ユーザ化へ
-			VALIDATION		//認証（法人化、ユーザ化も含む）へ
+			VALIDATION,		//認証（法人化、ユーザ化も含む）へ
+			Release			//アンインストール時のライセンス解放
 		}
 
 		#endregion

@@ -97,7 +97,8 @@ namespace 過去問ユニット
                             {
                                 match = true;
                             }
-                            else if (JapaneseWordBreaker.LangContext.nihongo == c1)
+                            else if (c1 == JapaneseWordBreaker.LangContext.Kanji || c1 == JapaneseWordBreaker.LangContext.Hira
+                                || c1 == JapaneseWordBreaker.LangContext.Kata || c1 == JapaneseWordBreaker.LangContext.HanKata)
                             {
                                 match = true;
                             }

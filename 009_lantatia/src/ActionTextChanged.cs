@@ -90,6 +90,25 @@ namespace lantatia
             else
                 return "<コメント:" + get_line_index() + "> " + _comment;
         }
+        public int index
+        {
+            get { return _index; }
+        }
+
+        /// <summary>
+        /// Further typing in the same box and line joins this step: only the after state moves.
+        /// </summary>
+        public void extend(string after, int cursor_after, StringInfo string_info, CursorInfo cursor_info_after)
+        {
+            _after = after;
+            _cursor_after = cursor_after;
+            _string_info._strings_原文[2] = string_info._strings_原文[2];
+            _string_info._strings_訳文[2] = string_info._strings_訳文[2];
+            _string_info._strings_コメント[2] = string_info._strings_コメント[2];
+            _string_data[2] = string_info._strings_コメント[2];
+            _cursor_info_after = cursor_info_after;
+        }
+
         public int get_before_cursor_pos()
         {
             return _cursor_before;

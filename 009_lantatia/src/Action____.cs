@@ -21,9 +21,6 @@ namespace lantatia
         public override void Undo()
         {
             _対訳.監修対訳.Reverse(_main);
-            // The reversed flag is set after Reverse, so undo marks the list as reversed and redo
-            // clears the flag.
-            _対訳.監修対訳.reversed = true;
             _対訳.Current = _対訳Current;
             finalize_before();
         }
@@ -31,7 +28,6 @@ namespace lantatia
         public override void Redo()
         {
             _対訳.監修対訳.Reverse(_main);
-            _対訳.監修対訳.reversed = false;
             _対訳.Current = _対訳Current;
             finalize_after();
         }

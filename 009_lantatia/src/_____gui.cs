@@ -91,7 +91,7 @@ namespace lantatia
 		{
 			if (! 監修対訳.書き出し(fileName, form))
 				return false;
-			iniFile .BILINGUAL_FILE = fileName;
+			iniFile.c連想記憶.getInstance().BILINGUAL_FILE = fileName;
 			return true;
 		}
 
@@ -102,7 +102,7 @@ namespace lantatia
 
 			監修対訳.saveFile = null;
 			監修対訳.dirty = false;
-			iniFile .BILINGUAL_FILE = "";
+			iniFile.c連想記憶.getInstance().BILINGUAL_FILE = "";
 			Current = 0;
 			if(Length > 0)
 				return true;
@@ -119,7 +119,7 @@ namespace lantatia
 			Current = 0;
 			監修対訳.クリア();
 			監修対訳.読み込み(fName, form);
-			iniFile .BILINGUAL_FILE = fName;
+			iniFile.c連想記憶.getInstance().BILINGUAL_FILE = fName;
 			if(Length > 0)
 				return true;
 			return false;
@@ -366,8 +366,8 @@ namespace lantatia
 			if(前訳文.Text.Length > 2)
 			{
 				前訳文.Focus();
-				前原文.Select(0, 1);
-				前原文.ScrollToCaret();
+				前訳文.Select(0, 1);
+				前訳文.ScrollToCaret();
 
 				前訳文.Select(前訳文.Text.Length - 2, 1);
 				前訳文.ScrollToCaret();
@@ -1266,7 +1266,7 @@ namespace lantatia
 			if(joy == null)
 				joy = String.Empty;
 			int cutPoint = joy.Length;
-			if(joy.EndsWith(" ") || 監修対訳.用語対集[Current + 1].訳語 .StartsWith(" "))
+			if(joy.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
 			{
 				joy += 監修対訳.用語対集[Current + 1].拡張;
 			}
@@ -1329,7 +1329,7 @@ namespace lantatia
 			}
 			if (監修対訳.用語対集[Current + 1].拡張 != null)
 			{
-				if(mySt.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
+				if(yoku.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
 				{
 					yoku += 監修対訳.用語対集[Current + 1].拡張;
 				}

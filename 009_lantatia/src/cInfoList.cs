@@ -74,11 +74,9 @@ namespace lantatia
         void Show内容Long()
         {
             if (対訳候補Count <= 0) return;
-            // Highlight indexes the candidate array before the range check below, so it must
-            // already be below 対訳候補Count here.
-            用語対 ac = 内容.get用語対(対訳候補[Highlight]);
-            if (Highlight < 対訳候補Count)
+            if (Highlight >= 0 && Highlight < 対訳候補Count)
             {
+                用語対 ac = 内容.get用語対(対訳候補[Highlight]);
                 cBasic用語集 bs = 内容.get用語集(対訳候補[Highlight]);
                 setStatus(ac, bs != null ? bs.saveFile : null);
             }
@@ -165,7 +163,7 @@ namespace lantatia
             {
                 row = i - this.TopOffset;
                 if (row < 0) continue;
-                if (row > Rows * Cols) continue;
+                if (row >= Rows * Cols) continue;
                 // Entries flagged in 内包 and 対訳両方 this way are drawn in red; all others draw
                 // normally.
                 if (内包[i] == 0 && 対訳両方[i] == 1)
@@ -180,7 +178,7 @@ namespace lantatia
                 // Reference rows continue below the candidates, offset by the candidate count.
                 row = i - this.TopOffset + 対訳候補Count;
                 if (row < 0) continue;
-                if (row > Rows * Cols) continue;
+                if (row >= Rows * Cols) continue;
                 参考用語ひとつを描画(0, row, this.参考用語.get用語対(i));
             }
         }

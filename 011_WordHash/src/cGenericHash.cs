@@ -103,7 +103,7 @@ namespace WordHash {
 					if( Q.Count*4 >= hashSize ) ExtendHash( TableBits+tabExt );
 				}else if( !object.ReferenceEquals( ハッシュ[Hash], リスト[i] ) ){
 					long Count = 0;
-					if( !リスト[i].Equals( ハッシュ[Hash].word ) ){
+					if( !リスト[i].word.Equals( ハッシュ[Hash].word ) ){
 						while( ハッシュ[Hash] != null ){
 							Count++;
 							if( Count >= hashSize ){
@@ -122,10 +122,9 @@ namespace WordHash {
 			}
 		}
 		public cSearchResultState get単語リスト( cSearchConditions SeachCond ){
-			// Only the home slot is checked, and the keyword is not lower-cased, so the caller
-			// must pass it lower-cased.
+			// Only the home slot is checked.
 			if( string.IsNullOrWhiteSpace( SeachCond.Keyword ) ){ return null; }
-			long Hash = hashFunc.getHash( SeachCond.Keyword ) & (hashSize-1);
+			long Hash = hashFunc.getHash( SeachCond.Keyword.ToLower() ) & (hashSize-1);
 			if( ハッシュ[Hash] == null )return null;
 			var R = ハッシュ[Hash].比較辞書を取り出して評価( SeachCond );
 			return R;
@@ -171,14 +170,13 @@ namespace WordHash {
 			ハッシュ[Hash].word = (string)単語.Clone();
 			ハッシュ[Hash].count = 1;
 			Q.Enqueue( ハッシュ[Hash] );
-			// Here the bit count doubles: 12 bits become 24, i.e. 2^23 slots.
-			if( Q.Count*4 >= hashSize ) ExtendHash( TableBits*2 );
+			if( Q.Count*4 >= hashSize ) ExtendHash( TableBits+tabExt );
 			return false;
 		}
 		//登録している辞書に存在する単語ならカウントして true を返す
 		public bool あればカウント( string 単語 ){
 			long Count = 0;
-			
+			単語 = 単語.ToLower();			
 			long Hash = hashFunc.getHash( 単語 ) & (hashSize-1);
 			if( ハッシュ[Hash] == null )return false;
 			if( 単語.Equals( ハッシュ[Hash].word ) ){
@@ -232,6 +230,7 @@ namespace WordHash {
 			return true;
 		}
 		public bool カウントなし存在確認( string 単語 ){
+			単語 = 単語.ToLower();
 			long Hash = hashFunc.getHash( 単語 ) & (hashSize-1);
 			if( ハッシュ[Hash] == null )return false;
 			if( 単語.Equals( ハッシュ[Hash].word ) ){
@@ -280,7 +279,7 @@ namespace WordHash {
 				if( temp[i] != null ){
 					if( (temp[i].word != null) && (temp[i].count != 0 ) ){
 						tempQ.Enqueue( temp[i] );
-						if( Q.Count*4 >= hashSize )ExtendHash( TableBits*2 );
+						if( Q.Count*4 >= hashSize )ExtendHash( TableBits+tabExt );
 					}
 				}
 			}

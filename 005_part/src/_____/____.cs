@@ -254,10 +254,11 @@ namespace 対訳ローダ
                 counter++;
                 before = 対訳書[n].原語;
                 対訳書[n].原語 = before.Substring(0, 一致開始位置) + dst + before.Substring(一致開始位置 + 一致長さ);
-                // Move the resume point near the end of the replacement so replaced text is not
-                // searched again. The +長さ step in SearchInString lands past dst's length; i--
+                // Move the resume point to the end of the replacement so replaced text is not
+                // searched again: SearchInString resumes at 一致開始位置 + 一致長さ; i--
                 // rescans the same sentence.
                 一致開始位置 += (dst.Length - 1);
+                一致長さ = 1;
                 i--;
                 continue;
               }
@@ -280,6 +281,7 @@ namespace 対訳ローダ
               before = 対訳書[n].訳語;
               対訳書[n].訳語 = before.Substring(0, 一致開始位置) + dst + before.Substring(一致開始位置 + 一致長さ);
               一致開始位置 += (dst.Length - 1);
+              一致長さ = 1;
               i--;
               continue;
             }

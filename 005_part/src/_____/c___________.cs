@@ -51,8 +51,8 @@ namespace 対訳ローダ
 
 			for(int bx=basicx;bx<A.用語集Count;++bx) {
 				for(int by=basicy;by<B.用語集Count;++by) {
-					cBasic用語集 NodeX=A.get用語集(bx);
-					cBasic用語集 NodeY=B.get用語集(by);
+					cBasic用語集 NodeX=A.用語棚から用語集を引き出す(bx);
+					cBasic用語集 NodeY=B.用語棚から用語集を引き出す(by);
 
 					for(int cx=lcx;cx<NodeX.Length;++cx) {
 						for(int cy=lcy;cy<NodeY.Length;++cy) {
@@ -66,9 +66,9 @@ namespace 対訳ローダ
 
 							if( NodeX.用語対集[cx].原語.ToLower() ==NodeY.用語対集[cy].原語.ToLower() ) {
 								x=cx;
-								for(int i=0;i<bx;++i) x+= A.get用語集(i).Length;
+								for(int i=0;i<bx;++i) x+= A.用語棚から用語集を引き出す(i).Length;
 								y=cy;
-								for(int i=0;i<by;++i) y+= B.get用語集(i).Length;
+								for(int i=0;i<by;++i) y+= B.用語棚から用語集を引き出す(i).Length;
 
 								basicx=bx;
 								basicy=by;
@@ -77,8 +77,11 @@ namespace 対訳ローダ
 								return;
 							}
 						}
+						lcy=0;
 					}
+					lcx=0;
 				}
+				basicy=0;
 			}
 			atTheEnd=true;
 		}

@@ -79,7 +79,6 @@ namespace 対訳ファイラー
 					if( gx >= maxCond ) gx = maxCond-1;
 					if( 検索単語[gx] == null ) 検索単語[gx] = new string[maxCond];
 					検索グループ数 = gx;
-					文字列=文字列.Substring(1);
 				}
 				if( pos == 0 ) {
 					if( 文字列.Length < 1 ) break;

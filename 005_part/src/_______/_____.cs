@@ -729,6 +729,7 @@ namespace 対訳ファイラー
         用語棚[i] = null;
       }
       用語集Count = 0;
+      current = null;
     }
 
     public virtual bool 読み込み(string fName, bool 反転)

@@ -57,7 +57,7 @@ namespace 対訳ファイラー
 			semiHash     = new 似てる単語();
 			for (int i=0; i< Length; i++) {
 				用語対 yg = 用語対集[i];
-				if (yg!=null) 置換(yg.訳語, yg.原語, i);
+				if (yg!=null) { 置換(yg.訳語, yg.原語, i); semiHash.置換(yg, yg.原語); }
 				if (i%512==0) {
 					reps.Progress.setLine(saveFile+"入れ換え中\n"+ i +"/"+ Length +"文");
 					Application.DoEvents();

@@ -110,8 +110,9 @@ namespace 対訳ファイラー
 
         public string RemoveSerial(string px, out bool removed)
 		{
-			removed=false;
-			return null;
+			removed = Extract(px) >= 0;
+			if( !removed ) return px;
+			return px.Substring(0,px.LastIndexOf(prefix,px.Length-1-postfix.Length));
 		}
 
 		/// <summary>
@@ -148,13 +149,20 @@ namespace 対訳ファイラー
 
 		public bool is行番号付用語対(cBasic用語集 byg)
 		{
-			return false;
+			int n = 0;
+			for(int i = 0;i < byg.Length;i++) {
+				if( byg.用語対集[i] == null ) continue;
+				if( Extract(byg.用語対集[i].原語) < 0 ) return false;
+				n++;
+			}
+			return n > 0;
 		}
 
 		public string RemoveAllTag(string px)
 		{
 			if( px==null || px=="" ) return px;
-			string r=RemoveCodeTag(px);
+			string r=px;
+			while( CheckCodeTag(r) >= 0 ) r=RemoveCodeTag(r);
 			return r;
 		}
 

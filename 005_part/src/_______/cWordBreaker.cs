@@ -128,11 +128,12 @@ namespace 対訳ファイラー
 
 		/// <summary>
 		/// Undoes a doubled final consonant left after a suffix is cut. For example, "stopp"
-		/// becomes "stop", while "fall" and "miss" are left alone. The word needs at least 3
-		/// characters.
+		/// becomes "stop", while "fall" and "miss" are left alone. A word shorter than 3
+		/// characters is left alone.
 		/// </summary>
 		private static string TT(string wd)
 		{
+			if( wd.Length < 3 ) return wd;
 			if( wd[wd.Length-1] != wd[wd.Length-2]) return wd;
 			if( "lsfaeiouywqvz".IndexOf(wd[wd.Length-1]) >= 0 ) return wd;
 			if( "aiueo".IndexOf(wd[wd.Length-3]) >= 0 ) return wd.Substring(0,wd.Length-1);

@@ -178,9 +178,10 @@ namespace 過去問ユニット
 				int protrude = 尻尾のながさ( losrc, pos+matched );
 
 				// A hit is coloured only at a word start: sentence start, a change of script, a
-				// sentence-type character, or just after a space or punctuation mark.
+				// Japanese-script character, or just after a space or punctuation mark.
 				if( pos == 0 ||
-					(JapaneseWordBreaker.WhichLang( losrc[pos] ) == JapaneseWordBreaker.LangContext.Sentence)
+					(Array.IndexOf( new JapaneseWordBreaker.LangContext[]{ JapaneseWordBreaker.LangContext.Kanji, JapaneseWordBreaker.LangContext.Hira,
+						JapaneseWordBreaker.LangContext.Kata, JapaneseWordBreaker.LangContext.HanKata }, JapaneseWordBreaker.WhichLang( losrc[pos] ) ) >= 0)
 					||
 					( JapaneseWordBreaker.WhichLang( losrc[pos]) != JapaneseWordBreaker.WhichLang( losrc[pos-1] ) ) ||
 					("　 ,./<>?\\_]}:*;+[{@`|^~-=)('&%$#\"!。・、".IndexOf( losrc[pos-1] )) >= 0
