@@ -25,7 +25,7 @@ namespace CharacterClassify {
             for (int c = 0x3400; c <= 0xFAFF; c++) {
                 if (c > 0x4DBF && c < 0x4E00) continue;
                 if (c > 0x9FFF && c < 0xF900) continue;
-                bool 中 = 符号化できる(cn, (char)c);
+                bool 中 = GB2312にある(cn, (char)c);
                 bool 日 = 符号化できる(jp, (char)c);
                 bool 韓 = 符号化できる(kr, (char)c);
                 if (中 && !日 && !韓) t[c] |= CHINESE_ONLY_CHARACTER;
@@ -37,6 +37,12 @@ namespace CharacterClassify {
 
         private static void 範囲(uint[] t, int from, int to, uint flag) {
             for (int c = from; c <= to; c++) t[c] |= flag;
+        }
+
+        // GB2312 は cp936 (GBK) のうち両バイトとも 0xA1 以上の部分
+        private static bool GB2312にある(Encoding e, char c) {
+            byte[] b = e.GetBytes(c.ToString());
+            return b.Length == 2 && b[0] >= 0xA1 && b[1] >= 0xA1 && 符号化できる(e, c);
         }
 
         private static bool 符号化できる(Encoding e, char c) {
