@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using JamaicanInterfaces;
 using DialogReporter;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace lantatia.Tests
 {
 	/// <summary>
