@@ -121,7 +121,7 @@ namespace lantatia
 		/// </summary>
 		protected void テキストの変更(string original, string changed, string callerArg)
 		{
-			if (監修対訳.用語対集[Current].拡張!= changed)
+			if ((監修対訳.用語対集[Current].拡張 ?? "") != changed)
 			{
 				dirty = true;
 				監修対訳.用語対集[Current].拡張 = changed; 

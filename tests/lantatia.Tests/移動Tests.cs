@@ -1,0 +1,91 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace lantatia.Tests
+{
+	/// <summary>Moving through the sentence pairs of the sample document, and the checks made on the way.</summary>
+	public class 移動Tests : IDisposable
+	{
+		private readonly lantatia form = 主フォーム.作る();
+
+		public void Dispose()
+		{
+			form.対訳.dirty = false;
+			form.Dispose();
+		}
+
+		private string 状態 { get { return 主フォーム.部品<TextBox>(form, "状態表示").Text; } }
+
+		[Fact]
+		public void メニューとスクロールバーとホイールと行番号で文を移る()
+		{
+			主フォーム.メニュー(form, "menuNext");
+			Assert.Equal(1, form.対訳.Current);
+			Assert.Equal("The gene encodes a membrane protein.", 主フォーム.部品<RichTextBox>(form, "原文").Text);
+			Assert.Contains("Glycoproteins", 主フォーム.部品<RichTextBox>(form, "前原文").Text);
+			主フォーム.メニュー(form, "menuPrev");
+			Assert.Equal(0, form.対訳.Current);
+			主フォーム.部品<VScrollBar>(form, "原稿スクロール").Value = 2;
+			Assert.Equal(2, form.対訳.Current);
+			var wheel = typeof(srAndDrTextBase).GetMethod("OnMouseWheelEx", BindingFlags.NonPublic | BindingFlags.Instance);
+			wheel.Invoke(主フォーム.部品<RichTextBox>(form, "訳文"), new object[] { new JamaicanInterfaces.MouseWheelEventArgs(MouseButtons.None, 0, 0, 0, -120, false, false, false) });
+			Assert.Equal(3, form.対訳.Current);
+			form.行移動(2);
+			Assert.Equal(1, form.対訳.Current);
+		}
+
+		[Fact]
+		public void 訳語の抜けた次と前の文へ移る()
+		{
+			主フォーム.メニュー(form, "menuNextCheck");
+			Assert.Equal(1, form.対訳.Current);
+			主フォーム.メニュー(form, "menuNextCheck");
+			Assert.Equal(3, form.対訳.Current);
+			主フォーム.メニュー(form, "menuPrevCheck");
+			Assert.Equal(1, form.対訳.Current);
+		}
+
+		[Fact]
+		public void ANDとORの条件で文を探す()
+		{
+			主フォーム.部品<TextBox>(form, "検索語").Text = "(ligand receptor) cell";
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(2, form.対訳.Current);
+			主フォーム.部品<TextBox>(form, "検索語").Text = "(ligand surface) cell";
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(3, form.対訳.Current);
+		}
+
+		[Fact]
+		public void 移ると重複行を知らせメニューで圧縮率を数える()
+		{
+			string f = 環境.書く(環境.作業フォルダ(), "d.tsv", "same\tA\nother\tB\nsame\tC\nsame\tD\n");
+			form.ファイルを開く(f);
+			Assert.Equal("重複行が2行あります。 行番号：3, 行番号：4", 状態);
+			主フォーム.メニュー(form, "menuCompress");
+			Assert.Equal("この原文には 4行中 2行（50.0%）の重複行があります", 状態);
+		}
+
+		[Fact]
+		public void タグの位置がずれていれば聞いてから一斉に消す()
+		{
+			string f = 環境.書く(環境.作業フォルダ(), "t.tsv", "a[タブ]b\tエー[タブ]ビー\nc[改行]\tシー\n");
+			form.ファイルを開く(f);
+			using (var no = new 自動応答(DialogResult.No))
+			{
+				主フォーム.メニュー(form, "menuTagDelete");
+				Assert.Contains("2行目から", no.全文);
+			}
+			Assert.Equal("c[改行]", form.対訳.対訳(1).原語);
+			using (var yes = new 自動応答(DialogResult.Yes))
+				主フォーム.メニュー(form, "menuTagDelete");
+			Assert.Equal("ab", form.対訳.対訳(0).原語);
+			Assert.Equal("エービー", form.対訳.対訳(0).訳語);
+			Assert.Equal("c", form.対訳.対訳(1).原語);
+		}
+	}
+}
