@@ -326,10 +326,11 @@ public class ReplaceStyle : Form {
 
 	/// <summary>
 	/// This loads the stored style and shows the dialog modally. It returns the style number set by
-	/// OK, or -1 after the cancel button.
+	/// OK, or -1 after the cancel button or the title-bar close box.
 	/// </summary>
 	public int 置換方法の取得(IWin32Window parent) {
 		InitFromIni();
+		result = -1;
 		ShowDialog(parent);
 		if (result > 0)
 			SaveToIni();

@@ -10,9 +10,20 @@ namespace lantatia.Tests
 	/// </summary>
 	public static class 主フォーム
 	{
-		public static lantatia 作る()
+		public static T 子<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(parent);
+		}
+
+		/// <summary>Starts the form; 初回 starts as on a new machine (no work folder, no settings loaded).</summary>
+		public static lantatia 作る(bool 初回 = true)
 		{
 			フォルダ.APBaseDir = AppDomain.CurrentDomain.BaseDirectory;
+			if (初回)
+			{
+				if (Directory.Exists(フォルダ.UserWorkDir)) Directory.Delete(フォルダ.UserWorkDir, true);
+				typeof(iniFile.c連想記憶).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			}
 			var form = new lantatia();
 			form.Show();
 			Application.DoEvents();
@@ -49,7 +60,12 @@ namespace lantatia.Tests
 		private readonly Timer timer = new Timer();
 		public readonly System.Collections.Generic.List<string> 文 = new System.Collections.Generic.List<string>();
 
-		public 自動応答(DialogResult answer)
+		public 自動応答(DialogResult answer) : this(f => { f.DialogResult = answer; f.Close(); })
+		{
+		}
+
+		/// <summary>Hands each modal form that opens to answer, which must close it.</summary>
+		public 自動応答(Action<Form> answer)
 		{
 			timer.Interval = 100;
 			timer.Tick += delegate
@@ -62,8 +78,7 @@ namespace lantatia.Tests
 						if (text != null) 文.Add((string)text.GetValue(f));
 						foreach (Control c in f.Controls) 文.Add(c.Text);
 						文.Add(f.Text);
-						f.DialogResult = answer;
-						f.Close();
+						answer(f);
 						break;
 					}
 				}

@@ -91,7 +91,7 @@ namespace lantatia.Tests
 			主フォーム.部品<ComboBox>(form, "置換前").Text = "受容体";
 			Assert.True(form.次を検索());
 			form.Close();
-			var next = 主フォーム.作る();
+			var next = 主フォーム.作る(false);
 			Assert.Contains("受容体", 主フォーム.部品<ComboBox>(next, "置換前").Items.Cast<object>().Select(o => o as string));
 			Assert.Equal("受容体", lantatia.iniFile["SEARCHHIST0"]);
 			next.Dispose();
