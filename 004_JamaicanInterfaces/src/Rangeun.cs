@@ -152,7 +152,7 @@ namespace JamaicanInterfaces {
 				}
 
 				for(int i=menuIndex; i<MenuItems.Count; i++){
-					MenuItem item = MenuItems[menuIndex];
+					MenuItem item = MenuItems[i];
 		            // メニュー表示
 					item.Visible = false;
 				}

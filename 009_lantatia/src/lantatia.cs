@@ -80,7 +80,8 @@ namespace lantatia
 		private System.Windows.Forms.Button imperfNext, imperfA, importB, imperfAB, DelChunkA, DelChunkB, selfCheckButton, otherCheckButton;
 		private prtext 例文原語, 例文訳語;
 		private System.Windows.Forms.HScrollBar 例文スクロール;
-		private System.Windows.Forms.Button 例文近郊, 例文フラット, 例文類似文, 例文フレーズ;
+		private System.Windows.Forms.Button 例文近郊, 例文フラット, 例文語頭, 例文類似文, 例文フレーズ;
+		private System.Windows.Forms.Button ヘルプボタン;
 		private System.Windows.Forms.ComboBox 置換後, 置換前;
 		private System.Windows.Forms.Button 次検索, 置換次, 全置換;
 		private System.Windows.Forms.RadioButton dstOnly, srcOnly, BothSrcDst;
@@ -172,6 +173,7 @@ namespace lantatia
 			プロジェクト = new cプロジェクトリーダー(openFileDialog1, saveFileDialog1, Report);
 
 			new らんちゃ(menuTools);
+			new CHelpKicker(ヘルプボタン, "lantatia.html");
 			foreach (Control c in new Control[] { 原文, 訳文, 前原文, 前訳文, 後原文, 後訳文, コメント.contentText, 検索語, 置換前, 置換後, コンビ入力 })
 				CopyAndPasteForTextBox.instance.regist(c, contextMenu1);
 			menuCut.Click += new EventHandler(CopyAndPasteForTextBox.instance.CutEvent);
@@ -596,6 +598,7 @@ namespace lantatia
 			if (参考用語リスト != null) 参考用語リスト.Resize(用語リスト.Width + 3, 用語リスト.Height + 6);
 		}
 		private void 用語ScrollBar_ValueChanged(object sender, EventArgs e) { 参考用語リスト.スクロールバー(); }
+		private void 用語リスト_DoubleClick(object sender, EventArgs e) { 参考用語リスト.ShowMicroEdit(); }
 
 		private void 即席_KeyDown(object sender, KeyEventArgs e)
 		{
@@ -878,14 +881,19 @@ namespace lantatia
 		#endregion
 
 		#region 例文
-		private void 例文を表示(c例文を探せ 探せ, c拡張用語集 結果, string 見出し)
+		/// <summary>例文の欄に結果を出し、状態行に件数と最初の例文の出典を出す</summary>
+		private void 例文を表示(c拡張用語集 結果, string[] files, string 見出し)
+		{
+			過去問.ファイル名を設定(files);
+			過去問.Status文字列を設定(見出し);
+			過去問.対訳設定(結果);
+			Reps.globalReps.Status.setLine(見出し + (files != null && files.Length > 0 && files[0] != null ? "\r\n参考対訳の出典：" + files[0] : ""));
+		}
+
+		private void 用例を表示(c例文を探せ 探せ, c拡張用語集 結果)
 		{
 			過去問.検索した単語を設定(探せ.周辺の単語);
-			過去問.ファイル名を設定(探せ._候補のファイル名);
-			int n = 結果 == null ? 0 : 結果.Count;
-			過去問.Status文字列を設定(見出し + "「" + 探せ.検索対象の単語 + "」 " + n + "件");
-			過去問.対訳設定(結果);
-			Reps.globalReps.Status.setLine(見出し + "「" + 探せ.検索対象の単語 + "」 " + n + "件");
+			例文を表示(結果, 探せ._候補のファイル名, "用例「" + 探せ.検索対象の単語 + "」 " + (結果 == null ? 0 : 結果.Count) + "件");
 		}
 
 		/// <summary>カーソルの単語を含む参考対訳を、周辺の単語を多く共有する順(近郊)または文書順で出す</summary>
@@ -893,8 +901,33 @@ namespace lantatia
 		{
 			既出文.検索のための本文設定(原文.Text, 原文.SelectionStart, 原文.SelectionStart, 原文.SelectedText);
 			c拡張用語集 r = 近郊 ? 既出文.近郊絞込み(参考対訳集, -1) : 既出文.フラット絞込み(参考対訳集, -1);
-			例文を表示(既出文, r, "用例");
+			用例を表示(既出文, r);
 			return r == null ? 0 : r.Count;
+		}
+
+		/// <summary>カーソルの単語を語頭に含む参考対訳を文書順で出す(英語は語尾変化も、日本語はどこでも)</summary>
+		public int 語頭の用例検索()
+		{
+			cStandByMe 探せ = new cStandByMe(7);
+			探せ.検索のための本文設定(原文.Text, 原文.SelectionStart, 原文.SelectionStart, 原文.SelectedText);
+			c拡張用語集 found = new c拡張用語集(Reps.globalReps);
+			int[] ix = 探せ.検索対象の単語 == null ? null : 語頭検索(探せ);
+			string[] files = new string[ix == null ? 0 : ix.Length];
+			for (int i = 0; i < files.Length; i++)
+			{
+				found.append無差別(参考対訳集.get用語対(ix[i]));
+				cBasic用語集 shelf = 参考対訳集.get用語集(ix[i]);
+				files[i] = shelf == null ? null : shelf.saveFile;
+			}
+			探せ._候補のファイル名 = files;
+			用例を表示(探せ, found);
+			return files.Length;
+		}
+
+		private int[] 語頭検索(cStandByMe 探せ)
+		{
+			探せ.検索条件設定(探せ.検索対象の単語);
+			return 探せ.検索(探せ.検索対象の単語, 参考対訳集);
 		}
 
 		/// <summary>今の原文に似た文を参考対訳から探す</summary>
@@ -914,9 +947,7 @@ namespace lantatia
 				cBasic用語集 shelf = src.get用語集(r[i].Index);
 				files[i] = shelf == null ? null : shelf.saveFile;
 			}
-			過去問.ファイル名を設定(files);
-			過去問.Status文字列を設定("似た文 " + r.Length + "件");
-			過去問.対訳設定(found);
+			例文を表示(found, files, "似た文 " + r.Length + "件");
 			過去問.SentenceSearch = r;
 			過去問.検索した単語を着色();
 			return r.Length;
@@ -940,9 +971,7 @@ namespace lantatia
 				cBasic用語集 shelf = src.get用語集(me[i].Index);
 				files[i] = shelf == null ? null : shelf.saveFile;
 			}
-			過去問.ファイル名を設定(files);
-			過去問.Status文字列を設定("フレーズ " + me.Count + "件");
-			過去問.対訳設定(found);
+			例文を表示(found, files, "フレーズ " + me.Count + "件");
 			過去問.Sentences = infos;
 			過去問.検索した単語を着色();
 			return me.Count;
@@ -950,6 +979,7 @@ namespace lantatia
 
 		private void 例文近郊_Click(object sender, EventArgs e) { 用例検索(true); }
 		private void 例文フラット_Click(object sender, EventArgs e) { 用例検索(false); }
+		private void 例文語頭_Click(object sender, EventArgs e) { 語頭の用例検索(); }
 		private void 例文類似文_Click(object sender, EventArgs e) { 似た文の検索(); }
 		private void 例文フレーズ_Click(object sender, EventArgs e) { フレーズ検索(); }
 		#endregion
@@ -984,6 +1014,7 @@ namespace lantatia
 		}
 
 		private void menuNDC_Click(object sender, EventArgs e) { new NDCGUI(); }
+		private void menuHelpFile_Click(object sender, EventArgs e) { ヘルプボタン.PerformClick(); }
 
 		private void menuUsage_Click(object sender, EventArgs e)
 		{
@@ -1078,7 +1109,8 @@ namespace lantatia
 			this.imperfNext = new Button(); this.imperfA = new Button(); this.importB = new Button(); this.imperfAB = new Button();
 			this.DelChunkA = new Button(); this.DelChunkB = new Button(); this.selfCheckButton = new Button(); this.otherCheckButton = new Button();
 			this.例文原語 = new prtext(this); this.例文訳語 = new prtext(this); this.例文スクロール = new HScrollBar();
-			this.例文近郊 = new Button(); this.例文フラット = new Button(); this.例文類似文 = new Button(); this.例文フレーズ = new Button();
+			this.例文近郊 = new Button(); this.例文フラット = new Button(); this.例文語頭 = new Button(); this.例文類似文 = new Button(); this.例文フレーズ = new Button();
+			this.ヘルプボタン = new Button();
 			this.置換後 = new ComboBox(); this.置換前 = new ComboBox();
 			this.次検索 = new Button(); this.置換次 = new Button(); this.全置換 = new Button();
 			this.dstOnly = new RadioButton(); this.srcOnly = new RadioButton(); this.BothSrcDst = new RadioButton();
@@ -1170,7 +1202,7 @@ namespace lantatia
 			this.menuHelp.Text = "ヘルプ(&H)";
 			this.menuHelp.MenuItems.AddRange(new MenuItem[] { this.menuUsage, this.menuHelpFile });
 			this.menuUsage.Text = "使い方(&U)"; this.menuUsage.Click += new EventHandler(this.menuUsage_Click);
-			this.menuHelpFile.Text = "ヘルプ(&H)";
+			this.menuHelpFile.Text = "ヘルプ(&H)"; this.menuHelpFile.Click += new EventHandler(this.menuHelpFile_Click);
 			this.contextMenu1.MenuItems.AddRange(new MenuItem[] { this.ctxCut, this.ctxCopy, this.ctxCopyAll, this.ctxPaste });
 			this.ctxCut.Text = "切り取り"; this.ctxCopy.Text = "コピー"; this.ctxCopyAll.Text = "すべてコピー"; this.ctxPaste.Text = "貼り付け";
 			//
@@ -1186,6 +1218,7 @@ namespace lantatia
 			// 上パネル: 検索語, 状態表示
 			//
 			this.上パネル.Dock = DockStyle.Top; this.上パネル.Height = 24;
+			this.上パネル.Controls.Add(this.ヘルプボタン);
 			this.上パネル.Controls.Add(this.強制終了バー);
 			this.上パネル.Controls.Add(this.強制終了表示);
 			this.上パネル.Controls.Add(this.検索語);
@@ -1194,6 +1227,7 @@ namespace lantatia
 			this.強制終了表示.Dock = DockStyle.Left; this.強制終了表示.Width = 200; this.強制終了表示.Visible = false;
 			this.強制終了表示.ForeColor = Color.Red; this.強制終了表示.TextAlign = ContentAlignment.MiddleLeft;
 			this.強制終了バー.Dock = DockStyle.Left; this.強制終了バー.Width = 150; this.強制終了バー.Visible = false;
+			this.ヘルプボタン.Dock = DockStyle.Right; this.ヘルプボタン.Width = 60; this.ヘルプボタン.Text = "ヘルプ";
 			this.状態表示.Dock = DockStyle.Bottom; this.状態表示.Multiline = true; this.状態表示.ReadOnly = true; this.状態表示.Height = 40;
 			this.状態表示.Name = "状態表示";
 			//
@@ -1209,6 +1243,7 @@ namespace lantatia
 			this.用語ScrollBar.ValueChanged += new EventHandler(this.用語ScrollBar_ValueChanged);
 			this.用語リスト.Paint += new PaintEventHandler(this.用語リスト_Paint);
 			this.用語リスト.Resize += new EventHandler(this.用語リスト_Resize);
+			this.用語リスト.DoubleClick += new EventHandler(this.用語リスト_DoubleClick);
 			this.即席原語.Visible = false; this.即席訳語.Visible = false;
 			this.即席原語.KeyDown += new KeyEventHandler(this.即席_KeyDown);
 			this.即席訳語.KeyDown += new KeyEventHandler(this.即席_KeyDown);
@@ -1280,14 +1315,16 @@ namespace lantatia
 			this.用語表原語.KeyDown += new KeyEventHandler(this.用語表_KeyDown);
 			this.用語表訳語.KeyDown += new KeyEventHandler(this.用語表_KeyDown);
 			// 例文
-			this.tab例文.Controls.AddRange(new Control[] { this.例文訳語, this.例文原語, this.例文スクロール, this.例文近郊, this.例文フラット, this.例文類似文, this.例文フレーズ });
+			this.tab例文.Controls.AddRange(new Control[] { this.例文訳語, this.例文原語, this.例文スクロール, this.例文近郊, this.例文フラット, this.例文語頭, this.例文類似文, this.例文フレーズ });
 			this.例文原語.SetBounds(0, 28, 330, 80); this.例文原語.ReadOnly = true;
 			this.例文訳語.SetBounds(334, 28, 330, 80); this.例文訳語.ReadOnly = true;
 			this.例文スクロール.SetBounds(0, 110, 664, 16);
 			this.例文近郊.SetBounds(0, 2, 110, 24); this.例文近郊.Text = "用例(近い順)";
 			this.例文フラット.SetBounds(112, 2, 110, 24); this.例文フラット.Text = "用例(文書順)";
-			this.例文類似文.SetBounds(224, 2, 110, 24); this.例文類似文.Text = "似た文";
-			this.例文フレーズ.SetBounds(336, 2, 110, 24); this.例文フレーズ.Text = "フレーズ";
+			this.例文語頭.SetBounds(224, 2, 110, 24); this.例文語頭.Text = "用例(語頭)";
+			this.例文類似文.SetBounds(336, 2, 110, 24); this.例文類似文.Text = "似た文";
+			this.例文フレーズ.SetBounds(448, 2, 110, 24); this.例文フレーズ.Text = "フレーズ";
+			this.例文語頭.Click += new EventHandler(this.例文語頭_Click);
 			this.例文近郊.Click += new EventHandler(this.例文近郊_Click);
 			this.例文フラット.Click += new EventHandler(this.例文フラット_Click);
 			this.例文類似文.Click += new EventHandler(this.例文類似文_Click);

@@ -28,13 +28,14 @@ namespace lantatia.Tests
 		}
 
 		private static StandIn.StandInServer 代役_;
+		public static readonly string 代役フォルダ = 作業フォルダ();
 
 		/// <summary>The stand-in for the outside servers on 127.0.0.1; web requests reach it through http_proxy.</summary>
 		public static StandIn.StandInServer 代役()
 		{
 			if (代役_ == null)
 			{
-				代役_ = new StandIn.StandInServer(0, 作業フォルダ());
+				代役_ = new StandIn.StandInServer(0, 代役フォルダ);
 				代役_.Start();
 				Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + 代役_.Port);
 			}

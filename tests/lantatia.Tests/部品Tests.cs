@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace lantatia.Tests
+{
+	/// <summary>The glossary table, the glossary check, the example panel, the collocation checker and the file splitter.</summary>
+	public class 部品Tests : IDisposable
+	{
+		private readonly lantatia form = 主フォーム.作る();
+
+		public void Dispose()
+		{
+			form.対訳.dirty = false;
+			form.Dispose();
+		}
+
+		private T 部品<T>(string name) { return 主フォーム.部品<T>(form, name); }
+
+		private static void キー(Control c, Keys key)
+		{
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(key) });
+		}
+
+		[Fact]
+		public void 統一用語表で絞り込み全表示し用語を直し消す()
+		{
+			var 表 = form.用語表;
+			部品<TextBox>("用語表検索").Text = "(gene cell)";
+			部品<Button>("用語表検索go").PerformClick();
+			Assert.Equal(2, 表.対訳候補Count);
+			部品<Button>("用語表全表示").PerformClick();
+			Assert.Null(表.対訳候補);
+			表.SetHighlight(0);
+			表.ShowMicroEdit();
+			Assert.Equal("cell", 部品<TextBox>("用語表原語").Text);
+			部品<TextBox>("用語表訳語").Text = "セル";
+			キー(部品<TextBox>("用語表訳語"), Keys.Enter);
+			Assert.Equal("セル", form.統一用語集.get用語対(3).訳語);
+			表.SetHighlight(0);
+			表.ShowMicroEdit();
+			部品<TextBox>("用語表訳語").Text = "";
+			キー(部品<TextBox>("用語表訳語"), Keys.Enter);
+			Assert.Equal(3, form.統一用語集.Count);
+			form.参考用語リスト.SetHighlight(0);
+			form.参考用語リスト.Highlight = 0;
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(部品<Control>("用語リスト"), new object[] { EventArgs.Empty });
+			Assert.Equal("glycoprotein", 部品<TextBox>("即席原語").Text);
+			部品<TextBox>("即席訳語").Text = "糖蛋白質";
+			キー(部品<TextBox>("即席訳語"), Keys.Enter);
+			Assert.Equal("糖蛋白質", form.統一用語集.get用語対(0).訳語);
+		}
+
+		[Fact]
+		public void 用語集の自己チェックで食い違いを示し送りと削除ができる()
+		{
+			form.統一用語集.登録("Gene", "ジーン");
+			string side = Path.Combine(環境.作業フォルダ(), "fuzen.tsv");
+			form.辞書ツール.不全ファイル = side;
+			主フォーム.メニュー(form, "menuSelfCheck");
+			Assert.Equal("gene", 部品<Label>("srcA").Text);
+			Assert.Equal("Gene", 部品<Label>("srcB").Text);
+			Assert.Equal("ジーン", 部品<Label>("dstB").Text);
+			部品<TabControl>("下タブ").SelectedTab = 部品<TabPage>("tab辞書Tool");
+			部品<Button>("imperfAB").PerformClick();
+			Assert.Equal(new[] { "gene\t遺伝子", "Gene\tジーン" }, File.ReadAllLines(side));
+			Assert.Equal(-1, form.統一用語集.検索("gene"));
+			Assert.Equal("ファイルの終わりに達しました", 部品<Label>("srcA").Text);
+		}
+
+		[Fact]
+		public void 例文を近い順と語頭と似た文とフレーズで出しホイールで送る()
+		{
+			var 原文 = 部品<RichTextBox>("原文");
+			form.行移動(4);
+			原文.Select(原文.Text.IndexOf("receptor") + 1, 0);
+			Assert.Equal(1, form.用例検索(true));
+			Assert.Equal("The receptor protein binds the ligand.", 部品<RichTextBox>("例文原語").Text);
+			Assert.Contains("参考対訳サンプル0.tsv", 部品<TextBox>("状態表示").Text);
+			原文.Select(原文.Text.IndexOf("protein") + 1, 0);
+			Assert.Equal(2, form.用例検索(false));
+			Assert.Equal("The receptor protein binds the ligand.", 部品<RichTextBox>("例文原語").Text);
+			var wheel = typeof(prtext).GetMethod("OnMouseWheelEx", BindingFlags.NonPublic | BindingFlags.Instance);
+			wheel.Invoke(部品<RichTextBox>("例文原語"), new object[] { new JamaicanInterfaces.MouseWheelEventArgs(MouseButtons.None, 0, 0, 0, -120, false, false, false) });
+			Assert.Equal("Membrane proteins are expressed in every cell.", 部品<RichTextBox>("例文原語").Text);
+			キー(部品<RichTextBox>("例文原語"), Keys.PageUp);
+			Assert.Equal(0, 部品<HScrollBar>("例文スクロール").Value);
+			Assert.Equal(2, form.語頭の用例検索());
+			Assert.True(form.似た文の検索() > 0);
+			Assert.Equal("The receptor protein binds the ligand.", 部品<RichTextBox>("例文原語").Text);
+			原文.Select(原文.Text.IndexOf("protein binds"), "protein binds".Length);
+			Assert.Equal(1, form.フレーズ検索());
+			Assert.Equal("The receptor protein binds the ligand.", 部品<RichTextBox>("例文原語").Text);
+		}
+
+		[Fact]
+		public void 語句の件数を検索の代役から得て履歴をたどる()
+		{
+			環境.代役();
+			File.WriteAllText(Path.Combine(環境.代役フォルダ, "c.txt"), "a membrane protein and another Membrane Protein.");
+			var box = 部品<TextBox>("コンビ入力");
+			box.Text = "membrane protein";
+			キー(box, Keys.Enter);
+			Assert.Equal("           2 membrane protein", 部品<ListBox>("コンビ結果").Items[0]);
+			box.Text = "protein";
+			キー(box, Keys.Enter);
+			キー(box, Keys.Up);
+			キー(box, Keys.Up);
+			Assert.Equal("membrane protein", box.Text);
+			キー(box, Keys.Down);
+			Assert.Equal("protein", box.Text);
+		}
+
+		[Fact]
+		public void テキストファイルを文に分けて別のファイルに書く()
+		{
+			string dir = 環境.作業フォルダ();
+			string input = 環境.書く(dir, "in.txt", "One sentence. Another one.\r\n");
+			string output = Path.Combine(dir, "out.txt");
+			using (new 自動応答(f =>
+			{
+				主フォーム.子<TextBox>(f, "textInputFileName").Text = input;
+				主フォーム.子<TextBox>(f, "textOutputFileName").Text = output;
+				主フォーム.子<Button>(f, "convert").PerformClick();
+			}))
+				主フォーム.メニュー(form, "menuSplitFile");
+			Assert.Equal(new[] { "One sentence.", "Another one." }, File.ReadAllLines(output).Where(l => l != "").ToArray());
+		}
+	}
+}
