@@ -1025,31 +1025,23 @@ namespace lantatia
 
 		private void menuRegiLicense_Click(object sender, EventArgs e)
 		{
-			try
-			{
-				new Regi_License(this).ShowDialog(this);
-			}
-			catch (Exception ex)
-			{
-				MessageBox.Show(this, "ライセンス登録ができません。\n" + ex.Message, "lantatia", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-			}
+			if (認証_Appli.Instance == null) { ライセンス情報なし("ライセンス登録"); return; }
+			new Regi_License(this).ShowDialog(this);
 		}
 
 		private void menuFixUse_Click(object sender, EventArgs e) { ライセンス形態の変更(認証確認.ACTION.FIXUSE); }
 		private void menuUnfixUse_Click(object sender, EventArgs e) { ライセンス形態の変更(認証確認.ACTION.UNFIXUSE); }
 
-		private bool ライセンス形態の変更(認証確認.ACTION action)
+		/// <summary>ライセンス形態を変える。認証サーバーの返事は 認証_FixApp が知らせる</summary>
+		private void ライセンス形態の変更(認証確認.ACTION action)
 		{
-			bool ok = false;
-			try
-			{
-				ok = 認証_FixApp.Instance.認証チェック(this, action);
-			}
-			catch (Exception)
-			{
-			}
-			if (!ok) MessageBox.Show(this, "ライセンス形態を変更できませんでした。", "lantatia", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-			return ok;
+			if (認証_FixApp.Instance == null) { ライセンス情報なし("ライセンス形態の変更"); return; }
+			認証_FixApp.Instance.認証チェック(this, action);
+		}
+
+		private void ライセンス情報なし(string 操作)
+		{
+			MessageBox.Show(this, "ライセンス情報が正しくないため、" + 操作 + "はできません。", "lantatia", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 		}
 		#endregion
 
