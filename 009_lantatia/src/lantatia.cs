@@ -905,48 +905,51 @@ namespace lantatia
 			return r == null ? 0 : r.Count;
 		}
 
-		/// <summary>カーソルの単語を語頭に含む参考対訳を文書順で出す(英語は語尾変化も、日本語はどこでも)</summary>
-		public int 語頭の用例検索()
+		/// <summary>参考対訳の ix 番目の対を集め、それぞれの出典のファイル名を files に返す</summary>
+		private c拡張用語集 参考対訳を集める(int[] ix, out string[] files)
 		{
-			cStandByMe 探せ = new cStandByMe(7);
-			探せ.検索のための本文設定(原文.Text, 原文.SelectionStart, 原文.SelectionStart, 原文.SelectedText);
 			c拡張用語集 found = new c拡張用語集(Reps.globalReps);
-			int[] ix = 探せ.検索対象の単語 == null ? null : 語頭検索(探せ);
-			string[] files = new string[ix == null ? 0 : ix.Length];
+			files = new string[ix == null ? 0 : ix.Length];
 			for (int i = 0; i < files.Length; i++)
 			{
 				found.append無差別(参考対訳集.get用語対(ix[i]));
 				cBasic用語集 shelf = 参考対訳集.get用語集(ix[i]);
 				files[i] = shelf == null ? null : shelf.saveFile;
 			}
-			探せ._候補のファイル名 = files;
-			用例を表示(探せ, found);
-			return files.Length;
+			return found;
 		}
 
-		private int[] 語頭検索(cStandByMe 探せ)
+		private string[] 参考対訳の原文()
 		{
-			探せ.検索条件設定(探せ.検索対象の単語);
-			return 探せ.検索(探せ.検索対象の単語, 参考対訳集);
+			string[] s = new string[参考対訳集.Count];
+			for (int i = 0; i < s.Length; i++) s[i] = 参考対訳集.get用語対(i).原語;
+			return s;
+		}
+
+		/// <summary>カーソルの単語を語頭に含む参考対訳を文書順で出す(英語は語尾変化も、日本語はどこでも)</summary>
+		public int 語頭の用例検索()
+		{
+			cStandByMe 探せ = new cStandByMe(7);
+			探せ.検索のための本文設定(原文.Text, 原文.SelectionStart, 原文.SelectionStart, 原文.SelectedText);
+			int[] ix = null;
+			if (探せ.検索対象の単語 != null)
+			{
+				探せ.検索条件設定(探せ.検索対象の単語);
+				ix = 探せ.検索(探せ.検索対象の単語, 参考対訳集);
+			}
+			c拡張用語集 found = 参考対訳を集める(ix, out 探せ._候補のファイル名);
+			用例を表示(探せ, found);
+			return found.Count;
 		}
 
 		/// <summary>今の原文に似た文を参考対訳から探す</summary>
 		public int 似た文の検索()
 		{
-			c拡張用語集 src = 参考対訳集;
-			string[] s = new string[src.Count];
-			for (int i = 0; i < s.Length; i++) s[i] = src.get用語対(i).原語;
 			SentenceSearch ss = new SentenceSearch(原文.Text, 原文.SelectionStart, 原文.SelectionLength,
 				c舞城.この文章に合ったwordBreakerの手配をお願いします(原文.Text), null);
-			SentenceSearchResult[] r = ss.Evaluate(s, null);
-			c拡張用語集 found = new c拡張用語集(Reps.globalReps);
-			string[] files = new string[r.Length];
-			for (int i = 0; i < r.Length; i++)
-			{
-				found.append無差別(src.get用語対(r[i].Index));
-				cBasic用語集 shelf = src.get用語集(r[i].Index);
-				files[i] = shelf == null ? null : shelf.saveFile;
-			}
+			SentenceSearchResult[] r = ss.Evaluate(参考対訳の原文(), null);
+			string[] files;
+			c拡張用語集 found = 参考対訳を集める(Array.ConvertAll(r, x => x.Index), out files);
 			例文を表示(found, files, "似た文 " + r.Length + "件");
 			過去問.SentenceSearch = r;
 			過去問.検索した単語を着色();
@@ -956,25 +959,15 @@ namespace lantatia
 		/// <summary>選んだ語句の前後の語が長く一致する文を参考対訳から探す</summary>
 		public int フレーズ検索()
 		{
-			c拡張用語集 src = 参考対訳集;
-			string[] s = new string[src.Count];
-			for (int i = 0; i < s.Length; i++) s[i] = src.get用語対(i).原語;
 			MultiEvaluator me = new MultiEvaluator(c舞城.この文章に合ったwordBreakerの手配をお願いします(原文.Text),
-				原文.Text, 原文.SelectionStart, 原文.SelectionLength, s, null, null);
-			c拡張用語集 found = new c拡張用語集(Reps.globalReps);
-			SentenceInfo[] infos = new SentenceInfo[me.Count];
-			string[] files = new string[me.Count];
-			for (int i = 0; i < me.Count; i++)
-			{
-				found.append無差別(src.get用語対(me[i].Index));
-				infos[i] = me[i].Sentence;
-				cBasic用語集 shelf = src.get用語集(me[i].Index);
-				files[i] = shelf == null ? null : shelf.saveFile;
-			}
-			例文を表示(found, files, "フレーズ " + me.Count + "件");
-			過去問.Sentences = infos;
+				原文.Text, 原文.SelectionStart, 原文.SelectionLength, 参考対訳の原文(), null, null);
+			MultiEvaluator.EvalPair[] evals = me.Evals ?? new MultiEvaluator.EvalPair[0];
+			string[] files;
+			c拡張用語集 found = 参考対訳を集める(Array.ConvertAll(evals, x => x.Index), out files);
+			例文を表示(found, files, "フレーズ " + evals.Length + "件");
+			過去問.Sentences = Array.ConvertAll(evals, x => x.Sentence);
 			過去問.検索した単語を着色();
-			return me.Count;
+			return evals.Length;
 		}
 
 		private void 例文近郊_Click(object sender, EventArgs e) { 用例検索(true); }

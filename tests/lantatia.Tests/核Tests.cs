@@ -47,6 +47,10 @@ namespace lantatia.Tests
 			c拡張用語集 back = yg.文中にあるチャンクのリスト("遺伝子とタンパク質");
 			Assert.Equal(2, back.Count);
 			Assert.Equal(1, yg.文中にあるチャンクのリスト("the same").Count);
+			Assert.Equal("bb", wordBreakerCore.Normalize("bbed"));
+			yg.クリア();
+			yg.登録("ribosome", "リボソーム");
+			Assert.Equal(1, yg.文中にあるチャンクのリスト("Ribosomes").Count);
 		}
 
 		[Fact]
