@@ -29,7 +29,7 @@ namespace lantatia.Tests
 			var form = new Uninstaller.Form1();
 			form.Show();
 			ボタン(form, "button1").PerformClick();
-			for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
+			for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllText(log).EndsWith("\n")); i++) Thread.Sleep(100);
 			Assert.Equal("msiexec.exe /x {C78CAAA5-A69F-45E5-90A1-2F27B24A1AED} /qr", File.ReadAllText(log).Trim());
 			Assert.NotNull(Registry.LocalMachine.OpenSubKey(@"Software\TraTool").GetValue("FromMenu"));
 			Assert.True(form.IsDisposed);

@@ -10,17 +10,8 @@ using Xunit;
 namespace lantatia.Tests
 {
 	/// <summary>Dialogs and menus of the editor, and its side of the licence timer.</summary>
-	public class ダイアログTests : IDisposable
+	public class ダイアログTests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
-
-		private T 部品<T>(string name) { return 主フォーム.部品<T>(form, name); }
 
 		[Fact]
 		public void オプションで文字と置換記号を保存し文字の大中小を切り替える()

@@ -95,3 +95,20 @@ namespace lantatia.Tests
 		}
 	}
 }
+
+namespace lantatia.Tests
+{
+	/// <summary>Base of the tests that work through the editor's main form.</summary>
+	public abstract class フォームのテスト : IDisposable
+	{
+		protected readonly lantatia form = 主フォーム.作る();
+
+		public void Dispose()
+		{
+			form.対訳.dirty = false;
+			form.Dispose();
+		}
+
+		protected T 部品<T>(string name) { return 主フォーム.部品<T>(form, name); }
+	}
+}

@@ -8,23 +8,16 @@ using 対訳ファイラー;
 namespace lantatia.Tests
 {
 	/// <summary>Each editing command from its menu, undone and redone (Edit menu).</summary>
-	public class 取り消しTests : IDisposable
+	public class 取り消しTests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
 		private readonly RichTextBox 原文, 訳文, コメント;
 
 		public 取り消しTests()
 		{
-			原文 = 主フォーム.部品<RichTextBox>(form, "原文");
-			訳文 = 主フォーム.部品<RichTextBox>(form, "訳文");
-			コメント = 主フォーム.部品<JamaicanInterfaces.CReferenceText>(form, "コメント").contentText;
+			原文 = 部品<RichTextBox>("原文");
+			訳文 = 部品<RichTextBox>("訳文");
+			コメント = 部品<JamaicanInterfaces.CReferenceText>("コメント").contentText;
 			form.ファイルを開く(環境.書く(環境.作業フォルダ(), "u.tsv", "one two\tいち に\nthree\tさん\tc3\nfour\tよん\n"));
-		}
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
 		}
 
 		private string[] 列(Func<用語対, string> f)
@@ -34,9 +27,9 @@ namespace lantatia.Tests
 
 		private string 元に戻す()
 		{
-			主フォーム.部品<MenuItem>(form, "menuEdit").PerformSelect();
-			typeof(MenuItem).GetMethod("OnPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(主フォーム.部品<MenuItem>(form, "menuEdit"), new object[] { EventArgs.Empty });
-			string label = 主フォーム.部品<MenuItem>(form, "menuUndo").Text;
+			部品<MenuItem>("menuEdit").PerformSelect();
+			typeof(MenuItem).GetMethod("OnPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(部品<MenuItem>("menuEdit"), new object[] { EventArgs.Empty });
+			string label = 部品<MenuItem>("menuUndo").Text;
 			主フォーム.メニュー(form, "menuUndo");
 			return label;
 		}

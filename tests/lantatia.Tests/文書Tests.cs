@@ -8,16 +8,9 @@ using 対訳ファイラー;
 namespace lantatia.Tests
 {
 	/// <summary>The editor's main form and its document jobs, built behind the licence check.</summary>
-	public class 文書Tests : IDisposable
+	public class 文書Tests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
 		private readonly string dir = 環境.作業フォルダ();
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
 
 		[Fact]
 		public void 初回はサンプルを写して読み込む()
@@ -37,7 +30,7 @@ namespace lantatia.Tests
 			string f = 環境.書く(dir, "a.tsv", "one\t一\ntwo\t二\n");
 			form.ファイルを開く(f);
 			Assert.Equal("lantatia - a.tsv", form.Text);
-			主フォーム.部品<RichTextBox>(form, "訳文").Text = "いち";
+			部品<RichTextBox>("訳文").Text = "いち";
 			Assert.Equal("lantatia - a.tsv *", form.Text);
 			string g = Path.Combine(dir, "b.tsv");
 			Assert.True(form.保存(g));
@@ -63,7 +56,7 @@ namespace lantatia.Tests
 		{
 			string f = 環境.書く(dir, "c.tsv", "one\t一\ntwo\t二\n");
 			form.ファイルを開く(f);
-			主フォーム.部品<JamaicanInterfaces.CReferenceText>(form, "コメント").contentText.Text = "メモ";
+			部品<JamaicanInterfaces.CReferenceText>("コメント").contentText.Text = "メモ";
 			Assert.Equal("メモ", form.対訳.対訳(0).拡張);
 			Assert.True(form.上書き保存());
 			Assert.Equal("one\t一\tメモ", File.ReadAllLines(f)[0]);
@@ -88,7 +81,7 @@ namespace lantatia.Tests
 		[Fact]
 		public void 検索の履歴は終了時に保存され次の起動で戻る()
 		{
-			主フォーム.部品<ComboBox>(form, "置換前").Text = "受容体";
+			部品<ComboBox>("置換前").Text = "受容体";
 			Assert.True(form.次を検索());
 			form.Close();
 			var next = 主フォーム.作る(false);

@@ -8,15 +8,8 @@ using Xunit;
 namespace lantatia.Tests
 {
 	/// <summary>Term colouring, the reference term list and registering a term, on the sample document.</summary>
-	public class 用語Tests : IDisposable
+	public class 用語Tests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
 
 		private static Color 色(RichTextBox box, string word)
 		{
@@ -29,31 +22,31 @@ namespace lantatia.Tests
 		[Fact]
 		public void 見つかった用語と訳の抜けた用語を色分けし参考用語を状態行に出す()
 		{
-			var 原文 = 主フォーム.部品<RichTextBox>(form, "原文");
-			var 訳文 = 主フォーム.部品<RichTextBox>(form, "訳文");
+			var 原文 = 部品<RichTextBox>("原文");
+			var 訳文 = 部品<RichTextBox>("訳文");
 			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(原文, "Glycoproteins").ToArgb());
 			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(訳文, "糖タンパク質").ToArgb());
 			form.行移動(2);
 			Assert.Equal(lantatia.getHighlightColor1().ToArgb(), 色(原文, "gene").ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), 色(原文, "encodes").ToArgb());
-			Assert.Contains("Glycoproteins", 主フォーム.部品<RichTextBox>(form, "前原文").Text);
-			Assert.StartsWith("Each cell expresses the receptor gene.\n", 主フォーム.部品<RichTextBox>(form, "後原文").Text);
+			Assert.Contains("Glycoproteins", 部品<RichTextBox>("前原文").Text);
+			Assert.StartsWith("Each cell expresses the receptor gene.\n", 部品<RichTextBox>("後原文").Text);
 			var list = form.参考用語リスト;
 			int rowHeight = (int)typeof(cLightList).GetField("RowHeight", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
 			list.クリック(5, list.対訳候補Count * rowHeight + 2);
-			Assert.Contains("membrane : 膜", 主フォーム.部品<TextBox>(form, "状態表示").Text);
-			Assert.Contains("参考辞書サンプル0.tsv", 主フォーム.部品<TextBox>(form, "状態表示").Text);
+			Assert.Contains("membrane : 膜", 部品<TextBox>("状態表示").Text);
+			Assert.Contains("参考辞書サンプル0.tsv", 部品<TextBox>("状態表示").Text);
 		}
 
 		[Fact]
 		public void 原文と訳文で選んでEnterで用語を登録し保存で書き戻す()
 		{
-			var 原文 = 主フォーム.部品<RichTextBox>(form, "原文");
-			var 訳文 = 主フォーム.部品<RichTextBox>(form, "訳文");
+			var 原文 = 部品<RichTextBox>("原文");
+			var 訳文 = 部品<RichTextBox>("訳文");
 			主フォーム.選ぶ(原文, 原文.Text.IndexOf("sugar chains"), "sugar chains".Length);
 			主フォーム.選ぶ(訳文, 訳文.Text.IndexOf("糖鎖"), 2);
-			Assert.Equal("sugar chains", 主フォーム.部品<Label>(form, "原稿用語").Text);
-			Assert.Equal("糖鎖", 主フォーム.部品<Label>(form, "対訳用語").Text);
+			Assert.Equal("sugar chains", 部品<Label>("原稿用語").Text);
+			Assert.Equal("糖鎖", 部品<Label>("対訳用語").Text);
 			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(訳文, new object[] { new KeyEventArgs(Keys.Enter) });
 			int ix = form.統一用語集.検索("sugar chains");
 			Assert.True(ix >= 0);

@@ -8,31 +8,24 @@ using Xunit;
 namespace lantatia.Tests
 {
 	/// <summary>Moving through the sentence pairs of the sample document, and the checks made on the way.</summary>
-	public class 移動Tests : IDisposable
+	public class 移動Tests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
 
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
-
-		private string 状態 { get { return 主フォーム.部品<TextBox>(form, "状態表示").Text; } }
+		private string 状態 { get { return 部品<TextBox>("状態表示").Text; } }
 
 		[Fact]
 		public void メニューとスクロールバーとホイールと行番号で文を移る()
 		{
 			主フォーム.メニュー(form, "menuNext");
 			Assert.Equal(1, form.対訳.Current);
-			Assert.Equal("The gene encodes a membrane protein.", 主フォーム.部品<RichTextBox>(form, "原文").Text);
-			Assert.Contains("Glycoproteins", 主フォーム.部品<RichTextBox>(form, "前原文").Text);
+			Assert.Equal("The gene encodes a membrane protein.", 部品<RichTextBox>("原文").Text);
+			Assert.Contains("Glycoproteins", 部品<RichTextBox>("前原文").Text);
 			主フォーム.メニュー(form, "menuPrev");
 			Assert.Equal(0, form.対訳.Current);
-			主フォーム.部品<VScrollBar>(form, "原稿スクロール").Value = 2;
+			部品<VScrollBar>("原稿スクロール").Value = 2;
 			Assert.Equal(2, form.対訳.Current);
 			var wheel = typeof(srAndDrTextBase).GetMethod("OnMouseWheelEx", BindingFlags.NonPublic | BindingFlags.Instance);
-			wheel.Invoke(主フォーム.部品<RichTextBox>(form, "訳文"), new object[] { new JamaicanInterfaces.MouseWheelEventArgs(MouseButtons.None, 0, 0, 0, -120, false, false, false) });
+			wheel.Invoke(部品<RichTextBox>("訳文"), new object[] { new JamaicanInterfaces.MouseWheelEventArgs(MouseButtons.None, 0, 0, 0, -120, false, false, false) });
 			Assert.Equal(3, form.対訳.Current);
 			form.行移動(2);
 			Assert.Equal(1, form.対訳.Current);
@@ -52,10 +45,10 @@ namespace lantatia.Tests
 		[Fact]
 		public void ANDとORの条件で文を探す()
 		{
-			主フォーム.部品<TextBox>(form, "検索語").Text = "(ligand receptor) cell";
+			部品<TextBox>("検索語").Text = "(ligand receptor) cell";
 			主フォーム.メニュー(form, "menuSearch");
 			Assert.Equal(2, form.対訳.Current);
-			主フォーム.部品<TextBox>(form, "検索語").Text = "(ligand surface) cell";
+			部品<TextBox>("検索語").Text = "(ligand surface) cell";
 			主フォーム.メニュー(form, "menuSearch");
 			Assert.Equal(3, form.対訳.Current);
 		}

@@ -6,17 +6,8 @@ using Xunit;
 namespace lantatia.Tests
 {
 	/// <summary>The find/replace panel and the batch replace of unified-glossary terms, with undo.</summary>
-	public class 置換Tests : IDisposable
+	public class 置換Tests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
-
-		private T 部品<T>(string name) { return 主フォーム.部品<T>(form, name); }
 
 		[Fact]
 		public void 次を検索し置換して次へとすべて置換を条件つきで行い戻せる()

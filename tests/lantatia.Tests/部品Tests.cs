@@ -8,17 +8,8 @@ using Xunit;
 namespace lantatia.Tests
 {
 	/// <summary>The glossary table, the glossary check, the example panel, the collocation checker and the file splitter.</summary>
-	public class 部品Tests : IDisposable
+	public class 部品Tests : フォームのテスト
 	{
-		private readonly lantatia form = 主フォーム.作る();
-
-		public void Dispose()
-		{
-			form.対訳.dirty = false;
-			form.Dispose();
-		}
-
-		private T 部品<T>(string name) { return 主フォーム.部品<T>(form, name); }
 
 		private static void キー(Control c, Keys key)
 		{
