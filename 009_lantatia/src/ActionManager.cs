@@ -122,8 +122,9 @@ namespace lantatia
       }
       string before = slot[1];
       StringInfo si = get_string_info();
+      int cursor = type == 0 ? _cursor._cursor_原文 : (type == 1 ? _cursor._cursor_訳文 : _cursor._cursor_コメント);
       ActionTextChanged a = new ActionTextChanged(this, before, box.Text, index, _main, 用語対集, type, box, 対訳,
-        _cursor._cursor_原文, box.SelectionStart, "入力", new string[] { si._strings_コメント[0], si._strings_コメント[1], si._strings_コメント[2] },
+        cursor, box.SelectionStart, "入力", new string[] { si._strings_コメント[0], si._strings_コメント[1], si._strings_コメント[2] },
         si, _cursor, get_cursor_info(), _boxes);
       push(a);
       _typing = a;
