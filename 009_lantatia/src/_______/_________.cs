@@ -179,9 +179,10 @@ namespace 過去問ユニット
 
 				// A hit is coloured only at a word start: sentence start, a change of script, a
 				// Japanese-script character, or just after a space or punctuation mark.
+				JapaneseWordBreaker.LangContext lc = JapaneseWordBreaker.WhichLang( losrc[pos] );
 				if( pos == 0 ||
-					(Array.IndexOf( new JapaneseWordBreaker.LangContext[]{ JapaneseWordBreaker.LangContext.Kanji, JapaneseWordBreaker.LangContext.Hira,
-						JapaneseWordBreaker.LangContext.Kata, JapaneseWordBreaker.LangContext.HanKata }, JapaneseWordBreaker.WhichLang( losrc[pos] ) ) >= 0)
+					(lc == JapaneseWordBreaker.LangContext.Kanji || lc == JapaneseWordBreaker.LangContext.Hira
+						|| lc == JapaneseWordBreaker.LangContext.Kata || lc == JapaneseWordBreaker.LangContext.HanKata)
 					||
 					( JapaneseWordBreaker.WhichLang( losrc[pos]) != JapaneseWordBreaker.WhichLang( losrc[pos-1] ) ) ||
 					("　 ,./<>?\\_]}:*;+[{@`|^~-=)('&%$#\"!。・、".IndexOf( losrc[pos-1] )) >= 0
