@@ -57,31 +57,27 @@ namespace lantatia
 
 		public void 内包マーキング()
 		{
-			for (int i = 0; i < 対訳候補Count; i++)
-			{
-				内包[i] = 0;
-				string a = 内容.get用語対(対訳候補[i]).原語.ToLower();
-				for (int j = 0; j < 対訳候補Count; j++)
-				{
-					string b = 内容.get用語対(対訳候補[j]).原語.ToLower();
-					if (b.Length > a.Length && b.IndexOf(a) >= 0) { 内包[i] = 1; break; }
-				}
-			}
+			string[] 原語 = new string[対訳候補Count];
+			for (int i = 0; i < 原語.Length; i++) 原語[i] = 内容.get用語対(対訳候補[i]).原語;
+			Array.Copy(内包を調べる(原語), 内包, 原語.Length);
 		}
 
 		/// <summary>一覧の各用語について、もっと長い用語に含まれていれば 1</summary>
 		public int[] 内包だけチェック(c拡張用語集 一覧)
 		{
-			int[] r = new int[一覧.Count];
-			for (int i = 0; i < 一覧.Count; i++)
-			{
-				string a = 一覧.get用語対(i).原語.ToLower();
-				for (int j = 0; j < 一覧.Count; j++)
-				{
-					string b = 一覧.get用語対(j).原語.ToLower();
-					if (b.Length > a.Length && b.IndexOf(a) >= 0) { r[i] = 1; break; }
-				}
-			}
+			string[] 原語 = new string[一覧.Count];
+			for (int i = 0; i < 原語.Length; i++) 原語[i] = 一覧.get用語対(i).原語;
+			return Array.ConvertAll(内包を調べる(原語), b => (int)b);
+		}
+
+		/// <summary>各語が(大文字小文字を問わず)もっと長い語の中にあれば 1</summary>
+		private static byte[] 内包を調べる(string[] 原語)
+		{
+			string[] low = Array.ConvertAll(原語, w => w.ToLower());
+			byte[] r = new byte[low.Length];
+			for (int i = 0; i < low.Length; i++)
+				for (int j = 0; j < low.Length; j++)
+					if (low[j].Length > low[i].Length && low[j].IndexOf(low[i]) >= 0) { r[i] = 1; break; }
 			return r;
 		}
 

@@ -412,9 +412,7 @@ namespace lantatia
 		{
 			if (InvokeRequired) return (bool)Invoke(new Func<bool, bool>(App_Closing), 認証失敗);
 			if (対訳.dirty && 対訳.saveFile != null) 対訳.書き出し(対訳.saveFile, this);
-			統一用語集の保存();
-			訳文置換.Closing();
-			iniFile.保存();
+			終了時の保存();
 			return true;
 		}
 
@@ -441,6 +439,12 @@ namespace lantatia
 		private void lantatia_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if (!変更を保存するか()) { e.Cancel = true; return; }
+			終了時の保存();
+		}
+
+		/// <summary>変更のある統一用語集と、検索履歴を含む設定を保存する</summary>
+		private void 終了時の保存()
+		{
 			統一用語集の保存();
 			訳文置換.Closing();
 			iniFile.保存();
