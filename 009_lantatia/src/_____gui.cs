@@ -1266,14 +1266,17 @@ namespace lantatia
 			if(joy == null)
 				joy = String.Empty;
 			int cutPoint = joy.Length;
-			if(joy.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
+			if (!String.IsNullOrEmpty(監修対訳.用語対集[Current + 1].拡張))
 			{
-				joy += 監修対訳.用語対集[Current + 1].拡張;
-			}
-			else
-			{
-				joy += " " + 監修対訳.用語対集[Current + 1].拡張;
-				cutPoint ++;
+				if(joy.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
+				{
+					joy += 監修対訳.用語対集[Current + 1].拡張;
+				}
+				else
+				{
+					joy += " " + 監修対訳.用語対集[Current + 1].拡張;
+					cutPoint ++;
+				}
 			}
 			監修対訳.用語対集[Current].拡張 = joy;
 			int i;
@@ -1281,6 +1284,7 @@ namespace lantatia
 			{
 				監修対訳.用語対集[i].拡張 = 監修対訳.用語対集[i + 1].拡張;
 			}
+			監修対訳.用語対集[監修対訳.Length - 1].拡張 = "";
 			return cutPoint;
 		}
 		/// <summary>

@@ -122,11 +122,10 @@ namespace WordHash {
 			}
 		}
 		public cSearchResultState get単語リスト( cSearchConditions SeachCond ){
-			// Only the home slot is checked.
 			if( string.IsNullOrWhiteSpace( SeachCond.Keyword ) ){ return null; }
-			long Hash = hashFunc.getHash( SeachCond.Keyword.ToLower() ) & (hashSize-1);
-			if( ハッシュ[Hash] == null )return null;
-			var R = ハッシュ[Hash].比較辞書を取り出して評価( SeachCond );
+			単語エントリー E = get単語エントリー( SeachCond.Keyword );
+			if( E == null )return null;
+			var R = E.比較辞書を取り出して評価( SeachCond );
 			return R;
 		}
 

@@ -63,6 +63,15 @@ namespace lantatia.Tests
 		}
 
 		[Fact]
+		public void コメント連結は空のコメントを飛ばして詰め最後の行を空ける()
+		{
+			form.ファイルを開く(環境.書く(dir, "j.tsv", "a\tA\tc1\nb\tB\nc\tC\tc3\n"));
+			form.対訳.Current = 0;
+			Assert.Equal(2, form.対訳.コメント連結());
+			Assert.Equal(new[] { "c1", "c3", "" }, Enumerable.Range(0, 3).Select(i => form.対訳.対訳(i).拡張).ToArray());
+		}
+
+		[Fact]
 		public void リファレンス構成を開くと用語集を読み直し保存すると相対パスで書く()
 		{
 			環境.書く(dir, "vocab.tsv", "ribosome\tリボソーム\n");

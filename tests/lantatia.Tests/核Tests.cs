@@ -165,5 +165,32 @@ namespace lantatia.Tests
 			yg.登録("three", "三");
 			Assert.False(sn.is行番号付用語対(yg));
 		}
+
+		[Fact]
+		public void 検索置換はタグの後の一致をその位置で示し置き換えてタグを切らない()
+		{
+			foreach (検索モード m in Enum.GetValues(typeof(検索モード)))
+			{
+				var pairs = new[] { new 用語対 { 原語 = "the dogs[改行] like cat toys", 訳語 = "" }, new 用語対 { 原語 = "犬[改行]と猫", 訳語 = "" }, new 用語対 { 原語 = "cat cat cat", 訳語 = "" } };
+				var s = new 検索置換(検索置換.Create("cat", m, true), 対訳IteratorCreator.Create(pairs, 0, 対訳Target.原文, 対訳Target.原文), 0);
+				Assert.True(s.Search());
+				Assert.Equal("cat", s.Text.Substring(s.Index, s.Length));
+				Assert.True(s.Replace("KITTY"));
+				Assert.Equal(3, s.ReplaceAll("KITTY", null));
+				Assert.Equal("the dogs[改行] like KITTY toys", pairs[0].原語);
+				Assert.Equal("KITTY KITTY KITTY", pairs[2].原語);
+				new 検索置換(検索置換.Create("猫", m, true), 対訳IteratorCreator.Create(pairs, 1, 対訳Target.原文, 対訳Target.原文), 0).ReplaceAll("ネコ", null);
+				Assert.Equal("犬[改行]とネコ", pairs[1].原語);
+			}
+		}
+
+		[Fact]
+		public void 衝突で先へ送られた語も単語リストで引ける()
+		{
+			var h = new WordHash.cGenericHash();
+			for (int i = 0; i < 400; i++) h.登録とカウント("word" + i);
+			for (int i = 0; i < 400; i++)
+				Assert.True(h.get単語リスト(new WordHash.cSearchConditions { Keyword = "Word" + i }).一致, "word" + i);
+		}
 	}
 }

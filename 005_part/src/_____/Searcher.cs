@@ -350,12 +350,14 @@ namespace 対訳ローダ {
 		/// <returns>検索結果</returns>
 		public 検索結果 Search() {
 			string backupsrc = source_;
-			// Tags are removed for matching only, so positions refer to the tag-free text, and the
-			// original text is restored at the end.
-			source_ = sn.RemoveAllTag(backupsrc);
+			// Tags are removed for matching only; positions are given back in the original text,
+			// which is restored at the end.
+			int[] 位置;
+			source_ = sn.RemoveAllTag(backupsrc,out 位置);
 			string query = 対訳ファイラー.wordBreakerCore.Normalize(searchString_.TrimEnd());		// 与えられた検索文字列を正規化
-			int index = index_;		// 対象文内を始点から終点まで参照していく
-			int length = length_;
+			int index = 0;		// 対象文内を始点から終点まで参照していく(前の一致の後から)
+			while (index < source_.Length && 位置[index] < index_ + length_) index ++;
+			int length = 0;
 			// Each loop resumes after the previous hit. A hit is kept only when its all-uppercase
 			// state equals the query's, so "ABC" does not match "abc" even though the comparison
 			// ignores case.
@@ -366,15 +368,16 @@ namespace 対訳ローダ {
 			}
 			if (index < 0) return null;					// 一致文字列が存在しない場合は検索失敗
 			// 一致文字列が存在したとき、一致文字列の開始位置、長さを変数に設定する
-			index_ = index;
-			length_ = tailComparer_.MatchLength;
+			length = tailComparer_.MatchLength;
 			// 次の単語の語尾変化部をもMatchしたことにする
-			int n = 対訳ファイラー.wordBreakerCore.尻尾のながさ(source_,index + length_);
-			length_ += n;
+			int n = 対訳ファイラー.wordBreakerCore.尻尾のながさ(source_,index + length);
+			length += n;
 			if (tailComparer_.MatchLength語尾変化 > 0) {
 				// 語尾変化の長さが得られたときはそれを使う
-				length_ = tailComparer_.MatchLength語尾変化;
+				length = tailComparer_.MatchLength語尾変化;
 			}
+			index_ = 位置[index];
+			length_ = length == 0 ? 0 : 位置[index + length - 1] + 1 - index_;
 
 			source_ = backupsrc;
 			// 検索結果(開始位置と長さ)を返す
@@ -388,9 +391,7 @@ namespace 対訳ローダ {
 		/// <returns>置き換え後の文章</returns>
 		public string Replace(string target) {
 			source_ = source_.Substring(0,index_) + target + source_.Substring(index_ + length_);
-			// index_ moves by the length change so the next search (index + length) starts after
-			// the inserted text.
-			index_ += target.Length - length_;
+			// length_ becomes the inserted text's, so the next search (index + length) starts after it.
 			adjust_ += target.Length - length_;
 			length_ = target.Length;
 			return source_;
@@ -444,6 +445,10 @@ namespace 対訳ローダ {
 		protected System.Text.RegularExpressions.Match match_;
 		/// <summary>検索した文章</summary>
 		protected string source_;
+		/// <summary>タグを除いた文章の各文字の、元の文章での位置</summary>
+		private int[] 位置_;
+		/// <summary>一致した部分の元の文章での始まりと終わり(置き換え前)</summary>
+		protected int start_, end_;
 		/// <summary>
 		/// 検索モード
 		/// </summary>
@@ -475,8 +480,10 @@ namespace 対訳ローダ {
 			// 検索して、見つかったとき検索した文章を保存する
 			// Projectファイルにあるタグを除去して検索する
 			string backupsrc = source;
-			// Tags are removed only for matching; the stored source is the original text.
-			source = sn.RemoveAllTag(backupsrc);
+			// Tags are removed only for matching; the stored source is the original text, and
+			// positions are given back in it.
+			int[] 位置;
+			source = sn.RemoveAllTag(backupsrc,out 位置);
 			try {
 				match_ = regex_.Match(source);
 			}
@@ -492,9 +499,17 @@ namespace 対訳ローダ {
 			// The stored text must be set only after a successful match, or later Replace and
 			// offset calculations would use a stale text.
 			source_ = source;	// この行が無いと、検索文字列が「正規表現」では検索されない -> オフセットが負値 -> 原文登録でトラップ
+			位置_ = 位置;
 			adjust_ = 0;
 			// 検索に成功したときは、検索結果のIndexとLengthを返す
-			return new 検索結果(match_.Index,match_.Length);
+			return 元の文章での結果();
+		}
+
+		/// <summary>一致した部分を元の文章での位置に直す(置き換えで変った分を足す)</summary>
+		private 検索結果 元の文章での結果() {
+			start_ = 位置_[match_.Index];
+			end_ = match_.Length == 0 ? start_ : 位置_[match_.Index + match_.Length - 1] + 1;
+			return new 検索結果(start_ + adjust_,end_ - start_);
 		}
 
 		/// <summary>
@@ -511,7 +526,7 @@ namespace 対訳ローダ {
 			// adjust_ moves match positions from the original text to the text after earlier
 			// replacements. Replacing "ab" with "abcd" gives adjust_ 2, so a next match at 10 is
 			// reported at 12.
-			return new 検索結果(match_.Index + adjust_,match_.Length);
+			return 元の文章での結果();
 		}
 
 		/// <summary>
@@ -522,10 +537,10 @@ namespace 対訳ローダ {
 		public virtual string Replace(string target) {
 			if (match_ == null) return null;
 			source_ =
-				source_.Substring(0,match_.Index + adjust_) +
+				source_.Substring(0,start_ + adjust_) +
 				target +
-				source_.Substring(match_.Index + match_.Length + adjust_);
-			adjust_ += target.Length - match_.Length;
+				source_.Substring(end_ + adjust_);
+			adjust_ += target.Length - (end_ - start_);
 			return source_;
 		}
 
@@ -718,10 +733,10 @@ namespace 対訳ローダ {
 			if (match_ == null) return null;
 			string replacedstr = match_.Result(target);	// targetを置き換え文字列に変換してreplacedstrに代入する
 			source_ =
-				source_.Substring(0,match_.Index + adjust_) +
+				source_.Substring(0,start_ + adjust_) +
 				replacedstr +
-				source_.Substring(match_.Index + match_.Length + adjust_);
-			adjust_ += replacedstr.Length - match_.Length;
+				source_.Substring(end_ + adjust_);
+			adjust_ += replacedstr.Length - (end_ - start_);
 			return source_;
 		}
 

@@ -167,6 +167,23 @@ namespace 対訳ファイラー
 		}
 
 		/// <summary>
+		/// タグをすべて除いた文字列を返し、その各文字が元の文字列のどこにあったかを 位置 に入れる(末尾は元の長さ)
+		/// </summary>
+		public string RemoveAllTag(string px,out int[] 位置)
+		{
+			System.Text.StringBuilder sb=new System.Text.StringBuilder();
+			位置=new int[px.Length+1];
+			for(int i=0;i<px.Length;) {
+				string tag=Array.Find(CodeTag,t => string.CompareOrdinal(px,i,t,0,t.Length)==0);
+				if( tag!=null ) { i+=tag.Length; continue; }
+				位置[sb.Length]=i;
+				sb.Append(px[i++]);
+			}
+			位置[sb.Length]=px.Length;
+			return sb.ToString();
+		}
+
+		/// <summary>
 		/// Removes only one tag occurrence: the last match of the first CodeTag entry found in the
 		/// string.
 		/// </summary>
