@@ -43,18 +43,18 @@ namespace DialogReporter
 			this.Name = "InfoDialog";
 			this.ShowInTaskbar = false;
 			this.Text = "進行状況";
-			this.Closing += new CancelEventHandler(onClosing);
+			this.FormClosing += new FormClosingEventHandler(onClosing);
 			this.ResumeLayout(false);
 
 		}
 
 		/// <summary>
-		/// Cancelling every close keeps the dialog alive, so the user can never close it; it can
-		/// only be hidden.
+		/// Cancelling the user's close keeps the dialog alive, so the user can never close it; it can
+		/// only be hidden. The program's own exit closes it.
 		/// </summary>
-		private void onClosing(object sender, CancelEventArgs e)
+		private void onClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 		}
 	}
 }

@@ -138,8 +138,8 @@ namespace lantatia
     {
       if (_undo.Count == 0) return false;
       Action a = (Action)_undo.Pop();
-      replay(a, true);
       _redo.Push(a);
+      replay(a, true);
       return true;
     }
 
@@ -147,8 +147,8 @@ namespace lantatia
     {
       if (_redo.Count == 0) return false;
       Action a = (Action)_redo.Pop();
-      replay(a, false);
       _undo.Push(a);
+      replay(a, false);
       return true;
     }
 

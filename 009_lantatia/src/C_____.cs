@@ -343,6 +343,7 @@ namespace lantatia
 
 			form.Enabled = true;
 			dialogRep.Progress.Hide();
+			原文.Focus();
 			form.Refresh();
 		}
 
@@ -405,6 +406,7 @@ namespace lantatia
 
 			form.Enabled = true;
 			dialogRep.Progress.Hide();
+			原文.Focus();
 			form.Refresh();
 		}
 

@@ -264,12 +264,27 @@ namespace lantatia
 		}
 
 		/// <summary>
+		/// 操作を行なう。右クリックメニューからなら、そのメニューを出したコントロールに対して行なう。
+		/// </summary>
+		private void 対象で( object sender, MethodInvoker 操作 )
+		{
+			ICopyAndPaste keep = focused_;
+			ContextMenu menu = sender is MenuItem ? ((MenuItem)sender).GetContextMenu() : null;
+			if( menu != null && menu.SourceControl != null && table_.Contains( menu.SourceControl ) )
+			{
+				focused_ = (ICopyAndPaste)table_[ menu.SourceControl ];
+			}
+			操作();
+			focused_ = keep;
+		}
+
+		/// <summary>
 		/// 選択されたコントロールのコピーを実行する。
 		/// 右クリックメニューなどから実行されるメソッド。
 		/// </summary>
 		public void CopyEvent( object sender, EventArgs e )
 		{
-			copy();
+			対象で( sender, new MethodInvoker( copy ) );
 		}
 
 		/// <summary>
@@ -278,7 +293,7 @@ namespace lantatia
 		/// </summary>
 		public void CopyAllEvent( object sender, EventArgs e )
 		{
-			copyAll();
+			対象で( sender, new MethodInvoker( copyAll ) );
 		}
 
 		/// <summary>
@@ -287,7 +302,7 @@ namespace lantatia
 		/// </summary>
 		public void CutEvent( object sender, EventArgs e )
 		{
-			cut();
+			対象で( sender, new MethodInvoker( cut ) );
 		}
 
 		/// <summary>
@@ -296,7 +311,7 @@ namespace lantatia
 		/// </summary>
 		public void PasteEvent( object sender, EventArgs e )
 		{
-			paste();
+			対象で( sender, new MethodInvoker( paste ) );
 		}
 	}
 }

@@ -119,8 +119,8 @@ namespace lantatia
         {
             get
             {
-                // Created once on first access; OK and Cancel only Hide, so the same instance and
-                // its state are reused.
+                // Created once on first access; OK and Cancel end ShowDialog, which only hides it,
+                // so the same instance and its state are reused.
                 if (mySelf == null)
                 {
                     mySelf = new OptionDialog();
@@ -921,7 +921,7 @@ namespace lantatia
 					changeOption.Clear();
 					break;
 			}
-			this.Hide();
+			this.DialogResult = DialogResult.OK;
 		}
 		#endregion ----
 

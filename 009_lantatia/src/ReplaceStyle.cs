@@ -350,8 +350,8 @@ public class ReplaceStyle : Form {
 			result = 1;
 		else if (置換と原文.Checked)
 			result = 2;
-		// Hiding the form ends the modal ShowDialog in 置換方法の取得.
-		Hide();
+		// Setting the result ends the modal ShowDialog in 置換方法の取得 and gives the owner back.
+		DialogResult = DialogResult.OK;
 	}
 
 	private void マーキング変更(object sender, EventArgs e) {

@@ -159,9 +159,9 @@ namespace lantatia
 			{
 				// MaxLength 9 keeps any digit string within Int32, e.g. 999999999.
 				lineNo = Convert.ToInt32(txLineNo.Text);
-				// Hiding a modal form ends ShowDialog. A failed conversion skips this and keeps
-				// the dialog open.
-				this.Hide();
+				// Setting the result ends ShowDialog and gives the owner back. A failed conversion
+				// skips this and keeps the dialog open.
+				this.DialogResult = DialogResult.OK;
 			}
 			catch
 			{

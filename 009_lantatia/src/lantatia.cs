@@ -574,6 +574,7 @@ namespace lantatia
 
 		private void actionManager_Changed(object sender, EventArgs e)
 		{
+			menuEdit_Popup(sender, e);
 			タイトル更新();
 		}
 
@@ -594,6 +595,14 @@ namespace lantatia
 			if (e.Button == tbPrev) 前の文();
 			else if (e.Button == tbNext) 次の文();
 			else if (e.Button == tbSearch) menuSearch_Click(sender, e);
+		}
+
+		/// <summary>ツールバーはフォーカスを取らない(Mono では押すと取り、原文からの検索が切れる)。押す前の部品に返す</summary>
+		private Control ツールバーを押す前のフォーカス;
+		private void toolBar1_MouseEnter(object sender, EventArgs e) { ツールバーを押す前のフォーカス = ActiveControl; }
+		private void toolBar1_GotFocus(object sender, EventArgs e)
+		{
+			if (ツールバーを押す前のフォーカス != null) ツールバーを押す前のフォーカス.Focus();
 		}
 
 		private void 用語リスト_Paint(object sender, PaintEventArgs e) { 参考用語リスト.Draw(); }
@@ -892,6 +901,7 @@ namespace lantatia
 			過去問.Status文字列を設定(見出し);
 			過去問.対訳設定(結果);
 			Reps.globalReps.Status.setLine(見出し + (files != null && files.Length > 0 && files[0] != null ? "\r\n参考対訳の出典：" + files[0] : ""));
+			例文原語.Focus();
 		}
 
 		private void 用例を表示(c例文を探せ 探せ, c拡張用語集 結果)
@@ -1202,6 +1212,8 @@ namespace lantatia
 			this.toolBar1.ShowToolTips = true;
 			this.toolBar1.TextAlign = ToolBarTextAlign.Right;
 			this.toolBar1.ButtonClick += new ToolBarButtonClickEventHandler(this.toolBar1_ButtonClick);
+			this.toolBar1.MouseEnter += new EventHandler(this.toolBar1_MouseEnter);
+			this.toolBar1.GotFocus += new EventHandler(this.toolBar1_GotFocus);
 			this.tbPrev.Text = "前の文"; this.tbNext.Text = "次の文"; this.tbSearch.Text = "検索";
 			//
 			// 上パネル: 検索語, 状態表示

@@ -23,6 +23,7 @@ namespace lantatia.Tests
 			{
 				if (Directory.Exists(フォルダ.UserWorkDir)) Directory.Delete(フォルダ.UserWorkDir, true);
 				typeof(iniFile.c連想記憶).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+				typeof(OptionDialog).GetField("mySelf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			}
 			var form = new lantatia();
 			form.Show();
