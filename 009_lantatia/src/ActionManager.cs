@@ -131,6 +131,15 @@ namespace lantatia
       _typing_type = type;
     }
 
+    /// <summary>Forgets every step: after an edit that moves rows and records none (bulk tag deletion).</summary>
+    public void Clear()
+    {
+      _undo.Clear();
+      _redo.Clear();
+      end_typing();
+      if (Changed != null) Changed(this, EventArgs.Empty);
+    }
+
     public Action next_undo { get { return _undo.Count > 0 ? (Action)_undo.Peek() : null; } }
     public Action next_redo { get { return _redo.Count > 0 ? (Action)_redo.Peek() : null; } }
 
@@ -164,6 +173,7 @@ namespace lantatia
       {
         _replaying = false;
       }
+      _main.対訳.dirty = true;
       _cursor = get_cursor_info();
       if (Changed != null) Changed(this, EventArgs.Empty);
     }

@@ -52,10 +52,16 @@ namespace lantatia
 
             _対訳.Current = _対訳Current;
 
+            // The split moved no comment, while 右連結 joins and shifts them: they are put back.
+            string[] comments = new string[_対訳.監修対訳.Length];
+            for (int i = 0; i < comments.Length; i++)
+                comments[i] = _対訳.監修対訳.用語対集[i].拡張;
             if (_is左)
                 _対訳.左連結();
             else
                 _対訳.右連結();
+            for (int i = 0; i < _対訳.監修対訳.Length; i++)
+                _対訳.監修対訳.用語対集[i].拡張 = comments[i];
 
             // When the split had no space, the joined text is rebuilt as head + end. RemoveSerial
             // is applied to head first, so the text the join produced is replaced.

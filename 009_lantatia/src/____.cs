@@ -708,6 +708,13 @@ namespace lantatia
 			pre_dstOnly_Checked = false;
 			pre_BothSrcDst_Checked = false;
 			search_state = 0;
+			// 一巡したら、次の検索は最初にヒットした対訳行の頭から始める
+			if (first_hit_pos >= 0)
+			{
+				編集検索.文番号 = first_hit_pos;
+				編集検索.一致開始位置 = -1;
+				編集検索.原文にあり = true;
+			}
 			first_hit_pos = -1;
 		}
 		public void saveCurrentSearchCondition()

@@ -1069,9 +1069,9 @@ namespace lantatia
 			{
 				mySt += " " + 監修対訳.用語対集[Current + 1].訳語;
 			}
-			if (監修対訳.用語対集[Current + 1].拡張 != null)
+			if (!String.IsNullOrEmpty(監修対訳.用語対集[Current + 1].拡張))
 			{
-				if(yoku.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
+				if(yoku == "" || yoku.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
 				{
 					yoku += 監修対訳.用語対集[Current + 1].拡張;
 				}
@@ -1331,9 +1331,9 @@ namespace lantatia
 			{
 				mySt += " " + 監修対訳.用語対集[Current + 1].訳語;
 			}
-			if (監修対訳.用語対集[Current + 1].拡張 != null)
+			if (!String.IsNullOrEmpty(監修対訳.用語対集[Current + 1].拡張))
 			{
-				if(yoku.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
+				if(yoku == "" || yoku.EndsWith(" ") || 監修対訳.用語対集[Current + 1].拡張 .StartsWith(" "))
 				{
 					yoku += 監修対訳.用語対集[Current + 1].拡張;
 				}
@@ -1484,10 +1484,10 @@ namespace lantatia
 			reps.Progress.Hide();
 			Application.DoEvents();
 		}
+		if(i < 0)
+			return false;
 		byg.dirty = true;
-		if(i >= 0)
-			return true;
-		return false;
+		return true;
 	}
 
 		/// <summary>

@@ -307,7 +307,7 @@ namespace lantatia
 
 		public bool 原稿のみの読み込み(string fName)
 		{
-			bool r = 対訳.原稿のみの読み込み(fName, false, this);
+			bool r = 対訳.原稿のみの読み込み(fName, true, this);
 			文書を表示();
 			return r;
 		}
@@ -519,7 +519,9 @@ namespace lantatia
 
 		private void menuTagDelete_Click(object sender, EventArgs e)
 		{
-			if (対訳.タグの一斉削除(対訳.監修対訳, this) > 0) 文書を表示();
+			if (対訳.タグの一斉削除(対訳.監修対訳, this) <= 0) return;
+			actionManager.Clear();
+			文書を表示();
 		}
 
 		private void menuRep_Click(object sender, EventArgs e)

@@ -89,7 +89,7 @@ namespace lantatia.Tests
 			form.行移動(2);
 			主フォーム.メニュー(form, "menuJoinDst");
 			Assert.Equal(new[] { "いち に さん", "よん", "" }, 列(y => y.訳語));
-			Assert.Equal("c3", form.対訳.対訳(0).拡張.Trim());
+			Assert.Equal("c3", form.対訳.対訳(0).拡張);
 			元に戻す();
 			Assert.Equal(new[] { "いち に", "さん", "よん" }, 列(y => y.訳語));
 			Assert.Equal("c3", form.対訳.対訳(1).拡張);
@@ -101,10 +101,49 @@ namespace lantatia.Tests
 			form.行移動(2);
 			主フォーム.メニュー(form, "menuJoinNextDst");
 			Assert.Equal("さん よん", form.対訳.対訳(1).訳語);
+			Assert.Equal("c3", form.対訳.対訳(1).拡張);
 			元に戻す();
 			Assert.Equal(new[] { "いち に", "さん", "よん" }, 列(y => y.訳語));
 			やり直す();
 			Assert.Equal("さん よん", form.対訳.対訳(1).訳語);
+		}
+
+		[Fact]
+		public void 戻してもやり直しても変更ありになり保存すると前と同じ()
+		{
+			foreach (string command in new[] { "menuCopyOne", "menuReverse", "menuSplitDst", "menuJoinNextDst" })
+			{
+				string f = 環境.書く(環境.作業フォルダ(), "s.tsv", "a\tA1 A2\tc1\nb\tB\tc2\nc\tC\tc3\n");
+				form.ファイルを開く(f);
+				Assert.True(form.上書き保存());
+				string before = File.ReadAllText(f);
+				訳文.Select(2, 0);
+				主フォーム.メニュー(form, command);
+				Assert.True(form.上書き保存());
+				string after = File.ReadAllText(f);
+				元に戻す();
+				Assert.EndsWith(" *", form.Text);
+				Assert.True(form.上書き保存());
+				Assert.Equal(before, File.ReadAllText(f));
+				やり直す();
+				Assert.EndsWith(" *", form.Text);
+				Assert.True(form.上書き保存());
+				Assert.Equal(after, File.ReadAllText(f));
+			}
+		}
+
+		[Fact]
+		public void タグを一斉に消したあとは前の操作を戻さない()
+		{
+			form.ファイルを開く(環境.書く(環境.作業フォルダ(), "t.tsv", "a[タブ]b\tエー[タブ]ビー\n[改行]\t\nc\tシー\n"));
+			form.行移動(3);
+			主フォーム.メニュー(form, "menuCopyOne");
+			using (new 自動応答(DialogResult.Yes))
+				主フォーム.メニュー(form, "menuTagDelete");
+			Assert.Equal(new[] { "ab", "c" }, 列(y => y.原語));
+			元に戻す();
+			Assert.Equal(new[] { "エービー", "c" }, 列(y => y.訳語));
+			Assert.False(部品<MenuItem>("menuUndo").Enabled);
 		}
 
 		[Fact]
@@ -118,6 +157,10 @@ namespace lantatia.Tests
 			Assert.False(form.対訳.監修対訳.reversed);
 			やり直す();
 			Assert.True(form.対訳.監修対訳.reversed);
+			string g = 環境.書く(環境.作業フォルダ(), "n.tsv", "x\tエックス\n");
+			form.ファイルを開く(g);
+			Assert.True(form.上書き保存());
+			Assert.Equal("x\tエックス", File.ReadAllLines(g)[0]);
 		}
 
 		[Fact]
@@ -144,6 +187,23 @@ namespace lantatia.Tests
 			Assert.Equal("訳文読み込み", 元に戻す().Replace("元に戻す ", "").Replace("(&U)", ""));
 			Assert.Equal(new[] { "いち に", "さん", "よん" }, 列(y => y.訳語));
 			Assert.Equal("c3", form.対訳.対訳(1).拡張);
+		}
+
+		[Fact]
+		public void 読み込んだ原稿に同じ体裁の訳文を行ごとに合わせ読めなければ変更しない()
+		{
+			string dir = 環境.作業フォルダ();
+			form.原稿のみの読み込み(環境.書く(dir, "src.txt", "First one. Second one.\r\nThird one.\r\nFourth one.\r\n"));
+			Assert.True(form.訳文の読み込み(環境.書く(dir, "tr.txt", "Ichi. Ni.\r\nSan.\r\nYon.\r\n")));
+			Assert.Equal(new[] { "First one.|Ichi.", "Second one.|Ni.", "[改行]|[改行]", "Third one.|San.", "[改行]|[改行]", "Fourth one.|Yon." },
+				列(y => y.原語 + "|" + y.訳語));
+			Assert.True(form.上書き保存());
+			using (var answer = new 自動応答(DialogResult.OK))
+			{
+				Assert.False(form.訳文の読み込み(環境.書く(dir, "empty.txt", "")));
+				Assert.Contains("対訳の読み込みが出来ませんでした。", answer.全文);
+			}
+			Assert.False(form.対訳.dirty);
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace lantatia.Tests
 		{
 			string f = 環境.書く(dir, "src.txt", "First sentence. Second one.\r\nThird here.\r\n");
 			Assert.True(form.原稿のみの読み込み(f));
-			Assert.Equal(new[] { "First sentence.", "Second one.", "Third here." },
+			Assert.Equal(new[] { "First sentence.", "Second one.", "[改行]", "Third here." },
 				Enumerable.Range(0, form.対訳.Length).Select(i => form.対訳.対訳(i).原語).ToArray());
 			Assert.EndsWith("src.tsv", form.対訳.saveFile);
 		}

@@ -54,6 +54,22 @@ namespace lantatia.Tests
 			Assert.Equal("(い|さ)", 部品<ComboBox>("置換前").Items[0]);
 		}
 
+		[Fact]
+		public void 文書の最後まで探したあとの次を検索は最初の一致から始める()
+		{
+			form.ファイルを開く(環境.書く(環境.作業フォルダ(), "w.tsv", "cat\tA\nthe cat\tB\ncat\tC\n"));
+			部品<TabControl>("下タブ").SelectedTab = 部品<TabPage>("tab置換");
+			部品<RadioButton>("srcOnly").Checked = true;
+			部品<ComboBox>("置換前").Text = "cat";
+			var rows = new System.Collections.Generic.List<int>();
+			for (int i = 0; i < 5; i++)
+			{
+				部品<Button>("次検索").PerformClick();
+				rows.Add(部品<TextBox>("状態表示").Text.Contains("文書の最後まで") ? -1 : form.対訳.Current);
+			}
+			Assert.Equal(new[] { 0, 1, 2, -1, 0 }, rows);
+		}
+
 		private void 一斉置換(string style)
 		{
 			using (new 自動応答(f =>

@@ -465,6 +465,7 @@ namespace 対訳ファイラー
 			saveFile = null;
 			dirty    = false;
 			行番号あり = false;
+			xrev     = false;
 		}
 
 		public virtual bool 反転読み込み(string fName) {
