@@ -164,8 +164,9 @@ namespace JamaicanInterfaces {
 		}
 
 		/// <summary>
-		/// Launches through the shell, so exec can be a folder, document or program; start failures
-		/// are ignored.
+		/// Launches through the shell, so exec can be a folder, document or program; what the shell
+		/// cannot open (Mono's, documents and folders) goes to the desktop's opener, xdg-open. Start
+		/// failures are ignored.
 		/// </summary>
 		public static void ExecCommand(string exec, string verb, bool noWindow) {
 			System.Diagnostics.Process p = new System.Diagnostics.Process();
@@ -177,7 +178,11 @@ namespace JamaicanInterfaces {
 				p.StartInfo.UseShellExecute = true;
 				p.Start();
 			}catch(Exception){
-				//何にもしねえってばよ。
+				try{
+					System.Diagnostics.Process.Start("xdg-open", "\"" + exec.Replace('\\', Path.DirectorySeparatorChar) + "\"");
+				}catch(Exception){
+					//何にもしねえってばよ。
+				}
 			}
 		}
 

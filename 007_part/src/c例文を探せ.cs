@@ -36,6 +36,7 @@ namespace 過去問ユニット
             検索対象の単語 = null;
             周辺の単語 = new string[0];
             周辺の単語Count = 0;
+            _候補のファイル名 = new string[0];
             if (本文 == null || caret < 0 || caret >= 本文.Length) return;
 
             WordBreaker wb = c舞城.この文章に合ったwordBreakerの手配をお願いします(本文);

@@ -101,7 +101,7 @@ namespace lantatia
 
 		#region gui-specific method
 		// gui_specific な Current 値設定。hook 用
-		public void ターゲット設定(int 行番号)
+		public override void ターゲット設定(int 行番号)
 		{
 			this.Current = 行番号;
 			this.表示の更新();

@@ -385,13 +385,14 @@ namespace lantatia
             臨時不全チャンク送り(Btan);
 
             // After removing x, indices above it shift down, so B is searched for by value instead
-            // of using imperf.y.
-            yg.削除(imperf.x);
+            // of using imperf.y. Against another dictionary, B's pair takes A's place.
             if (this.yg == this.myRef)
             {
+                yg.削除(imperf.x);
                 int x = this.yg.indexOf(Btan);
                 yg.削除(x);
             }
+            else this.yg.置換(Btan.原語, Btan.訳語, imperf.x);
             次の不全検出();
         }
         //

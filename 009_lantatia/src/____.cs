@@ -481,11 +481,8 @@ namespace lantatia
 
 				return;
 			} else {
-				// The position is converted through the per-glossary hit counts, then through
-				// 対訳候補, to reach the global entry index.
-				ii = 内容.target_reverse(対訳候補Count-1-Highlight, 絞込み後Length, 対訳候補Count);
-
-				ii = 対訳候補[ii];
+				// The entry shown in the cell (as ShowMicroEdit took it) is the one edited.
+				ii = 対訳候補2[Highlight];
 
 				対訳ファイラー.用語対 用語 = 内容.get用語対(ii);
 				if (用語.原語 == 原語.Text

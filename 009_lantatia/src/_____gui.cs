@@ -124,6 +124,16 @@ namespace lantatia
 				return true;
 			return false;
 		}
+		/// <summary>
+		/// 行番号の文に移って表示する。ここでは原文と訳文だけ、画面全体は C対訳ビュー が更新する
+		/// </summary>
+		public virtual void ターゲット設定(int 行番号)
+		{
+			Current = 行番号;
+			原文.Text = 対訳(Current).原語;
+			訳文.Text = 対訳(Current).訳語;
+			すでに発見された単語に色をつける();
+		}
 		public void すでに発見された単語に色をつける()
 		{
 			cSerialNumber SN = new cSerialNumber();
@@ -543,10 +553,7 @@ namespace lantatia
 			} // sentence loop
 			if(i > Length)
 				return ;
-			Current = l;
-			原文.Text = 対訳(Current).原語;
-			訳文.Text = 対訳(Current).訳語;
-			すでに発見された単語に色をつける();
+			ターゲット設定(l);
 			int Index;
 			string before=null;
 			string after=null;
@@ -572,7 +579,7 @@ namespace lantatia
 						{
 							if(単語 == "")
 								continue;
-							while(before.IndexOf(検索単語[j][k]) >= 0 || after.IndexOf(検索単語[j][k]) >= 0)
+							while(before.IndexOf(単語) >= 0 || after.IndexOf(単語) >= 0)
 							{
 								Index = before.IndexOf(単語);
 								if(Index >= 0)

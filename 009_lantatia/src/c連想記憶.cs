@@ -39,13 +39,13 @@ namespace iniFile
 				this[e.Key.ToString()] = (e.Value == null) ? "" : e.Value.ToString();
 		}
 
-		/// <summary>KEY\tVALUE 行のファイルを読み足す。読めなければ false</summary>
+		/// <summary>KEY\tVALUE 行のファイルを読み足す(BOM があればその符号化、なければ UTF-8)。読めなければ false</summary>
 		public bool AppendLoad(string path)
 		{
 			if (path == null || !File.Exists(path)) return false;
 			try
 			{
-				using (StreamReader sr = new StreamReader(path, Encoding.Unicode, true))
+				using (StreamReader sr = new StreamReader(path, Encoding.UTF8, true))
 				{
 					string line;
 					while ((line = sr.ReadLine()) != null)

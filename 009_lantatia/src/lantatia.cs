@@ -96,6 +96,7 @@ namespace lantatia
 		public lantatia()
 		{
 			InitializeComponent();
+			PerformLayout();
 			部品の初期化();
 		}
 
@@ -159,6 +160,8 @@ namespace lantatia
 			actionManager.Changed += new EventHandler(this.actionManager_Changed);
 			辞書ツール = new 辞書Tool(srcA, srcB, dstA, dstB, refFile, imperfNext, imperfA, importB, imperfAB,
 				openFileDialog1, 検索中表示, graveName, OriginFileA, OriginFileB, DelChunkA, DelChunkB, reps);
+			辞書ツール.不全ファイル = Path.Combine(フォルダ.UserWorkDir, "不全チャンク.tsv");
+			辞書ツール.同類ファイル = Path.Combine(フォルダ.UserWorkDir, "同類チャンク.tsv");
 			対訳 = new C対訳ビュー(辞書ツール, 参考用語リスト, 前原文, 前訳文, 原文, 訳文, 後原文, 後訳文, Report, reps,
 				原稿スクロール, actionManager, 置換確認１, 置換確認２, 置換確認３, コメント, 参考用語リスト, 原稿用語, 対訳用語);
 			対訳.用語集設定(統一用語集);
@@ -359,7 +362,7 @@ namespace lantatia
 			string 訳語 = 対訳用語.Text.Trim();
 			if (原語 == "" || 訳語 == "") return false;
 			統一用語集.登録(原語, 訳語);
-			対訳.すでに発見された単語に色をつける();
+			対訳.文着色();
 			参考用語リスト.HighlightAddedWrd(原語);
 			用語表.Redraw();
 			Reps.globalReps.Status.setLine("登録しました: " + 原語 + " : " + 訳語);
@@ -536,6 +539,7 @@ namespace lantatia
 		{
 			iniFile.FONT_TYPE = (sender == menuFontL ? enumFONT.L : (sender == menuFontS ? enumFONT.S : enumFONT.M)).ToString();
 			フォント適用();
+			対訳.表示の更新();
 		}
 
 		private void menuRegister_Click(object sender, EventArgs e) { 用語登録(); }
@@ -620,7 +624,8 @@ namespace lantatia
 			if (e.KeyCode != Keys.Enter) return;
 			e.Handled = e.SuppressKeyPress = true;
 			用語ブラウザ.確定();
-			対訳.すでに発見された単語に色をつける();
+			用語表.Redraw();
+			対訳.文着色();
 			タイトル更新();
 		}
 
@@ -638,7 +643,7 @@ namespace lantatia
 			if (e.KeyCode != Keys.Enter) return;
 			e.Handled = e.SuppressKeyPress = true;
 			用語表.確定();
-			対訳.すでに発見された単語に色をつける();
+			対訳.文着色();
 			タイトル更新();
 		}
 

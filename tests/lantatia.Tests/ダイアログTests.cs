@@ -54,6 +54,26 @@ namespace lantatia.Tests
 		}
 
 		[Fact]
+		public void ヘルプとツールフォルダをデスクトップで開く()
+		{
+			string log = Path.Combine(環境.作業フォルダ(), "xdg-open.log");
+			Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs"));
+			Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+			string dir = Path.GetDirectoryName(Application.ExecutablePath), help = Path.Combine(dir, "lantatia.html");
+			bool existed = File.Exists(help);
+			if (!existed) File.Copy(Path.Combine(フォルダ.APBaseDir, "lantatia.html"), help);
+			try
+			{
+				主フォーム.メニュー(form, "menuHelpFile");
+				主フォーム.メニュー(form, "menuToolFolder");
+				for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllLines(log).Length == 2); i++) Thread.Sleep(100);
+			}
+			finally { if (!existed) File.Delete(help); }
+			Assert.Equal(new[] { "xdg-open " + help, "xdg-open " + Path.Combine(dir, "utils") }, File.ReadAllLines(log));
+		}
+
+		[Fact]
 		public void NDC分類の窓に類と綱と目を並べる()
 		{
 			string[] 類 = null;

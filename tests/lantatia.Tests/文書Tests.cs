@@ -76,7 +76,8 @@ namespace lantatia.Tests
 		{
 			環境.書く(dir, "vocab.tsv", "ribosome\tリボソーム\n");
 			環境.書く(dir, "rev.tsv", "辞書\tdictionary\n");
-			string ini = 環境.書く(dir, "p.ini", "INI_VOCABULARY0\tvocab.tsv\nINI_WORDBOOK0\trev.tsv\nISREV_WORDBOOK0\t1\n");
+			string ini = Path.Combine(dir, "p.ini");
+			File.WriteAllText(ini, "INI_VOCABULARY0\tvocab.tsv\nINI_WORDBOOK0\trev.tsv\nISREV_WORDBOOK0\t1\n");
 			Assert.True(form.プロジェクトを開く(ini));
 			Assert.Equal(1, form.統一用語集.Count);
 			Assert.Equal("ribosome", form.統一用語集.get用語対(0).原語);

@@ -124,6 +124,7 @@ namespace lantatia.Tests
 		{
 			var ini = iniFile.c連想記憶.getInstance();
 			ini["SearchHist0"] = "glycoprotein";
+			ini["SUBSTITUTION_PROLOG"] = "";
 			ini.保存();
 			var restarted = new iniFile.c連想記憶();
 			Assert.True(restarted.AppendLoad(iniFile.c連想記憶.保存ファイル));

@@ -26,6 +26,10 @@ namespace lantatia.Tests
 			var 訳文 = 部品<RichTextBox>("訳文");
 			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(原文, "Glycoproteins").ToArgb());
 			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(訳文, "糖タンパク質").ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), 色(訳文, "は糖鎖").ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), 色(訳文, "である").ToArgb());
+			主フォーム.メニュー(form, "menuFontS");
+			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(原文, "Glycoproteins").ToArgb());
 			form.行移動(2);
 			Assert.Equal(lantatia.getHighlightColor1().ToArgb(), 色(原文, "gene").ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), 色(原文, "encodes").ToArgb());
@@ -48,11 +52,16 @@ namespace lantatia.Tests
 			Assert.Equal("sugar chains", 部品<Label>("原稿用語").Text);
 			Assert.Equal("糖鎖", 部品<Label>("対訳用語").Text);
 			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(訳文, new object[] { new KeyEventArgs(Keys.Enter) });
+			Assert.Equal("", 部品<Label>("原稿用語").Text);
 			int ix = form.統一用語集.検索("sugar chains");
 			Assert.True(ix >= 0);
 			Assert.Equal("糖鎖", form.統一用語集.get用語対(ix).訳語);
 			var list = form.参考用語リスト;
 			Assert.Equal("sugar chains", form.統一用語集.get用語対(list.対訳候補[list.Highlight]).原語);
+			int count = form.統一用語集.Count;
+			主フォーム.選ぶ(訳文, 訳文.Text.IndexOf("含む"), 2);
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(訳文, new object[] { new KeyEventArgs(Keys.Enter) });
+			Assert.Equal(count, form.統一用語集.Count);
 			Assert.Equal(lantatia.getHighlightColor2().ToArgb(), 色(原文, "sugar chains").ToArgb());
 			Assert.EndsWith("*", form.Text);
 			form.上書き保存();

@@ -54,6 +54,26 @@ namespace lantatia.Tests
 		}
 
 		[Fact]
+		public void 見つかった文を文脈ごと出し語全体と前を略した語で探して色をつける()
+		{
+			form.ファイルを開く(環境.書く(環境.作業フォルダ(), "k.tsv", "e1\t酵素は基質を分解する。\ne2\tその基質に結合する。\tc2\ne3 the receptor\tx\n"));
+			部品<TextBox>("検索語").Text = "基質";
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(1, form.対訳.Current);
+			Assert.Contains("e1", 部品<RichTextBox>("前原文").Text);
+			Assert.Equal(1, 部品<VScrollBar>("原稿スクロール").Value);
+			Assert.Equal("c2", 部品<JamaicanInterfaces.CReferenceText>("コメント").contentText.Text);
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(0, form.対訳.Current);
+			部品<TextBox>("検索語").Text = "*ceptor";
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(2, form.対訳.Current);
+			var 原文 = 部品<RichTextBox>("原文");
+			原文.Select(原文.Text.IndexOf("ceptor"), 1);
+			Assert.Equal(Color.FromArgb(128, 0, 255).ToArgb(), 原文.SelectionColor.ToArgb());
+		}
+
+		[Fact]
 		public void 移ると重複行を知らせメニューで圧縮率を数える()
 		{
 			string f = 環境.書く(環境.作業フォルダ(), "d.tsv", "same\tA\nother\tB\nsame\tC\nsame\tD\n");

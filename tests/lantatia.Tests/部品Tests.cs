@@ -49,9 +49,9 @@ namespace lantatia.Tests
 		public void 用語集の自己チェックで食い違いを示し送りと削除ができる()
 		{
 			form.統一用語集.登録("Gene", "ジーン");
-			string side = Path.Combine(環境.作業フォルダ(), "fuzen.tsv");
-			form.辞書ツール.不全ファイル = side;
+			string side = Path.Combine(フォルダ.UserWorkDir, "不全チャンク.tsv");
 			主フォーム.メニュー(form, "menuSelfCheck");
+			Assert.Equal(side, 部品<Label>("graveName").Text);
 			Assert.Equal("gene", 部品<Label>("srcA").Text);
 			Assert.Equal("Gene", 部品<Label>("srcB").Text);
 			Assert.Equal("ジーン", 部品<Label>("dstB").Text);
@@ -60,6 +60,53 @@ namespace lantatia.Tests
 			Assert.Equal(new[] { "gene\t遺伝子", "Gene\tジーン" }, File.ReadAllLines(side));
 			Assert.Equal(-1, form.統一用語集.検索("gene"));
 			Assert.Equal("ファイルの終わりに達しました", 部品<Label>("srcA").Text);
+			form.統一用語集.登録("cell", "セル");
+			主フォーム.メニュー(form, "menuSelfCheck");
+			部品<Button>("imperfA").PerformClick();
+			Assert.Equal(new[] { "cell\t細胞", "cell\tセル" }, File.ReadAllLines(Path.Combine(フォルダ.UserWorkDir, "同類チャンク.tsv")));
+		}
+
+		[Fact]
+		public void 他の用語集とのチェックでAを送りBを取り込む()
+		{
+			string other = 環境.書く(環境.作業フォルダ(), "other.tsv", "Gene\tジーン\n");
+			部品<TabControl>("下タブ").SelectedTab = 部品<TabPage>("tab辞書Tool");
+			using (利用者.窓で(f => { 利用者.xdotool("type --delay 20 " + other); 利用者.xdotool("key Return"); }))
+				部品<Button>("otherCheckButton").PerformClick();
+			Assert.Equal("Gene", 部品<Label>("srcB").Text);
+			部品<Button>("imperfAB").PerformClick();
+			Assert.Equal(4, form.統一用語集.Count);
+			Assert.Equal("Gene\tジーン", form.統一用語集.get用語対(1).原語 + "\t" + form.統一用語集.get用語対(1).訳語);
+			Assert.Contains("gene\t遺伝子", File.ReadAllLines(Path.Combine(フォルダ.UserWorkDir, "不全チャンク.tsv")));
+		}
+
+		[Fact]
+		public void 絞り込んだ統一用語表で直した用語はその用語に入り用語ブラウザの変更も映す()
+		{
+			var 集 = form.統一用語集;
+			集.クリア();
+			集.デフォルト作成(); foreach (var w in new[] { "apple", "banana", "cherry", "apple pie" }) 集.登録(w, w + "訳");
+			集.デフォルト作成(); 集.登録("grape", "ぶどう"); 集.登録("melon", "メロン");
+			集.デフォルト作成(); 集.登録("apple juice", "ジュース"); 集.登録("kiwi", "キウイ"); 集.登録("apple tart", "タルト");
+			form.用語表.単語リスト設定(集);
+			部品<TextBox>("用語表検索").Text = "apple";
+			部品<Button>("用語表検索go").PerformClick();
+			var 表 = form.用語表;
+			Assert.Contains(Enumerable.Range(0, 表.対訳候補Count2), i => { 表.SetHighlight(i); 表.ShowMicroEdit(); return 部品<TextBox>("用語表原語").Text == "apple juice"; });
+			部品<TextBox>("用語表訳語").Text = "果汁";
+			キー(部品<TextBox>("用語表訳語"), Keys.Enter);
+			Assert.Equal("果汁", 集.get用語対(集.検索("apple juice")).訳語);
+			Assert.Equal("タルト", 集.get用語対(集.検索("apple tart")).訳語);
+			bool painted = false;
+			部品<Control>("用語表パネル").Paint += delegate { painted = true; };
+			利用者.待つ();
+			painted = false;
+			form.参考用語リスト.SetHighlight(0);
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(部品<Control>("用語リスト"), new object[] { EventArgs.Empty });
+			部品<TextBox>("即席訳語").Text = "x";
+			キー(部品<TextBox>("即席訳語"), Keys.Enter);
+			利用者.待つ();
+			Assert.True(painted);
 		}
 
 		[Fact]
@@ -85,6 +132,9 @@ namespace lantatia.Tests
 			原文.Select(原文.Text.IndexOf("protein binds"), "protein binds".Length);
 			Assert.Equal(1, form.フレーズ検索());
 			Assert.Equal("The receptor protein binds the ligand.", 部品<RichTextBox>("例文原語").Text);
+			原文.Select(原文.Text.Length, 0);
+			Assert.Equal(0, form.用例検索(true));
+			Assert.Equal("用例「」 0件", 部品<TextBox>("状態表示").Text);
 		}
 
 		[Fact]

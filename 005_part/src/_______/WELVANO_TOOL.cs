@@ -28,9 +28,8 @@ namespace 対訳ファイラー
             while (ix >= 0)
             {
                 if (チャンクの一致(文, ix, チャンク)) return ix;
-                ix++;
-                // Jumps to the next word start, so matches are tried only at word boundaries; a
-                // negative result ends the loop.
+                // Jumps to the next word start (always past ix), so matches are tried only at word
+                // boundaries; a negative result ends the loop.
                 ix = jwb.findTop(文, ix);
             }
             return -1;
