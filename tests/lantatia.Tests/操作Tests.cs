@@ -108,18 +108,8 @@ namespace lantatia.Tests
 			var bar = 部品<HScrollBar>("例文スクロール");
 			Assert.True(bar.Maximum > 0);
 			Assert.Equal(0, bar.Value);
-			var pane = 部品<RichTextBox>("例文原語");
-			Point(pane);
-			利用者.キー("");
-			利用者.xdotool("click 5");
-			利用者.待つ();
+			利用者.クリック(部品<RichTextBox>("例文原語"), 5);
 			Assert.Equal(1, bar.Value);
-		}
-
-		private static void Point(Control c)
-		{
-			var p = c.PointToScreen(new System.Drawing.Point(c.Width / 2, c.Height / 2));
-			利用者.xdotool("mousemove " + p.X + " " + p.Y);
 		}
 
 		[Fact]
