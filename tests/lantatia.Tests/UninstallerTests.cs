@@ -22,10 +22,7 @@ namespace lantatia.Tests
 		public void 次へでFromMenuを書きmsiexecに削除を頼む()
 		{
 			Registry.ClassesRoot.CreateSubKey("AppID");
-			string log = Path.Combine(環境.作業フォルダ(), "msiexec.log");
-			Environment.SetEnvironmentVariable("MSIEXEC_LOG", log);
-			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs"));
-			Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+			string log = 環境.台本の記録("MSIEXEC_LOG", "msiexec.log");
 			var form = new Uninstaller.Form1();
 			form.Show();
 			ボタン(form, "button1").PerformClick();

@@ -56,10 +56,7 @@ namespace lantatia.Tests
 		[Fact]
 		public void ヘルプとツールフォルダをデスクトップで開く()
 		{
-			string log = Path.Combine(環境.作業フォルダ(), "xdg-open.log");
-			Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
-			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs"));
-			Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+			string log = 環境.台本の記録("XDG_OPEN_LOG", "xdg-open.log");
 			string dir = Path.GetDirectoryName(Application.ExecutablePath), help = Path.Combine(dir, "lantatia.html");
 			bool existed = File.Exists(help);
 			if (!existed) File.Copy(Path.Combine(フォルダ.APBaseDir, "lantatia.html"), help);

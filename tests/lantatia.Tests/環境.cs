@@ -42,6 +42,19 @@ namespace lantatia.Tests
 			return 代役_;
 		}
 
+		private static readonly string 代役の台本 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs"));
+
+		/// <summary>Puts the stand-in scripts of stubs/ on PATH (once) and points the one whose log is named by 変数 at a fresh file; returns its path.</summary>
+		public static string 台本の記録(string 変数, string 名前)
+		{
+			string log = Path.Combine(作業フォルダ(), 名前);
+			Environment.SetEnvironmentVariable(変数, log);
+			string path = Environment.GetEnvironmentVariable("PATH");
+			if (!path.StartsWith(代役の台本 + Path.PathSeparator))
+				Environment.SetEnvironmentVariable("PATH", 代役の台本 + Path.PathSeparator + path);
+			return log;
+		}
+
 		public static Reps 報告()
 		{
 			if (Reps.globalReps != null && Reps.globalReps.Progress != null) return Reps.globalReps;
