@@ -298,12 +298,14 @@ namespace lantatia
 		public void 新規作成()
 		{
 			対訳.新規作成();
+			actionManager.Clear();
 			文書を表示();
 		}
 
 		public bool ファイルを開く(string fName)
 		{
 			bool r = 対訳.読み込み(fName, this);
+			actionManager.Clear();
 			文書を表示();
 			return r;
 		}
@@ -311,6 +313,7 @@ namespace lantatia
 		public bool 原稿のみの読み込み(string fName)
 		{
 			bool r = 対訳.原稿のみの読み込み(fName, true, this);
+			actionManager.Clear();
 			文書を表示();
 			return r;
 		}
@@ -439,9 +442,10 @@ namespace lantatia
 		#endregion
 
 		#region イベント
-		private void lantatia_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void lantatia_Closing(object sender, FormClosingEventArgs e)
 		{
-			if (!変更を保存するか()) { e.Cancel = true; return; }
+			// プログラム自身の終了(認証の強制終了など)は取り消させない
+			if (!変更を保存するか() && e.CloseReason != CloseReason.ApplicationExitCall) { e.Cancel = true; return; }
 			終了時の保存();
 		}
 
@@ -497,7 +501,10 @@ namespace lantatia
 		private void menuSearch_Click(object sender, EventArgs e)
 		{
 			if (検索語.Text.Trim() == "") { 検索語.Focus(); return; }
+			// 見つかった語を着色する選択が、登録する語の欄に入らないように
+			対訳.更新のサプレス = true;
 			対訳.検索(検索語.Text);
+			対訳.更新のサプレス = false;
 			追跡リセット();
 		}
 
@@ -996,6 +1003,7 @@ namespace lantatia
 		private void 例文語頭_Click(object sender, EventArgs e) { 語頭の用例検索(); }
 		private void 例文類似文_Click(object sender, EventArgs e) { 似た文の検索(); }
 		private void 例文フレーズ_Click(object sender, EventArgs e) { フレーズ検索(); }
+		private void 例文スクロール_Scroll(object sender, ScrollEventArgs e) { if (e.Type == ScrollEventType.EndScroll) 例文原語.Focus(); }
 		#endregion
 
 		#region ツールとダイアログ
@@ -1337,6 +1345,7 @@ namespace lantatia
 			this.例文フラット.Click += new EventHandler(this.例文フラット_Click);
 			this.例文類似文.Click += new EventHandler(this.例文類似文_Click);
 			this.例文フレーズ.Click += new EventHandler(this.例文フレーズ_Click);
+			this.例文スクロール.Scroll += new ScrollEventHandler(this.例文スクロール_Scroll);
 			// 検索と置換
 			this.tab置換.Controls.AddRange(new Control[] { this.置換前, this.置換後, this.次検索, this.置換次, this.全置換, this.srcOnly, this.dstOnly,
 				this.BothSrcDst, this.ignoreTail, this.CaseSensitive, this.UseWild, this.useRegular });
@@ -1367,7 +1376,7 @@ namespace lantatia
 			this.imperfA.SetBounds(108, 76, 200, 22); this.importB.SetBounds(312, 76, 200, 22);
 			this.imperfAB.SetBounds(108, 100, 200, 22);
 			this.DelChunkA.SetBounds(312, 100, 150, 22); this.DelChunkB.SetBounds(466, 100, 150, 22);
-			this.graveName.SetBounds(4, 100, 100, 20);
+			this.graveName.SetBounds(4, 148, 100, 20); this.graveName.AutoSize = true;
 			this.検索中表示.SetBounds(4, 124, 200, 20); this.検索中表示.Text = "検索中...";
 			this.selfCheckButton.Click += new EventHandler(this.menuSelfCheck_Click);
 			this.otherCheckButton.Click += new EventHandler(this.menuOtherCheck_Click);
@@ -1393,7 +1402,7 @@ namespace lantatia
 			this.Menu = this.mainMenu1;
 			this.Name = "lantatia";
 			this.Text = "lantatia";
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.lantatia_Closing);
+			this.FormClosing += new FormClosingEventHandler(this.lantatia_Closing);
 			this.ResumeLayout(false);
 		}
 		#endregion

@@ -147,6 +147,26 @@ namespace lantatia.Tests
 		}
 
 		[Fact]
+		public void 別の文書を開いたあとや新規作成のあとは前の文書の手順を戻さない()
+		{
+			form.行移動(2);
+			主フォーム.メニュー(form, "menuCopyOne");
+			Assert.True(form.上書き保存());
+			string b = 環境.書く(環境.作業フォルダ(), "b.tsv", "x\tX\ny\tY\n");
+			form.ファイルを開く(b);
+			元に戻す();
+			Assert.Equal(new[] { "X", "Y" }, 列(y => y.訳語));
+			Assert.False(form.対訳.dirty);
+			form.行移動(2);
+			主フォーム.メニュー(form, "menuCopyOne");
+			Assert.True(form.上書き保存());
+			主フォーム.メニュー(form, "menuNew");
+			元に戻す();
+			Assert.Equal(new[] { "" }, 列(y => y.訳語));
+			Assert.False(部品<MenuItem>("menuUndo").Enabled);
+		}
+
+		[Fact]
 		public void 原文と訳文の入れ換えを戻す()
 		{
 			主フォーム.メニュー(form, "menuReverse");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -99,7 +100,7 @@ namespace lantatia.Tests
 		}
 
 		[Fact]
-		public void 例文を出したあとホイールで例文をめくる()
+		public void 例文を出したあとやスクロールバーを押したあとホイールで例文をめくる()
 		{
 			部品<TabControl>("下タブ").SelectedTab = 部品<TabPage>("tab例文");
 			利用者.クリック(原文);
@@ -107,6 +108,11 @@ namespace lantatia.Tests
 			利用者.クリック(部品<Button>("例文近郊"));
 			var bar = 部品<HScrollBar>("例文スクロール");
 			Assert.True(bar.Maximum > 0);
+			Assert.Equal(0, bar.Value);
+			利用者.クリック(部品<RichTextBox>("例文原語"), 5);
+			Assert.Equal(1, bar.Value);
+			利用者.押す(bar, 1, 4);
+			利用者.待つ();
 			Assert.Equal(0, bar.Value);
 			利用者.クリック(部品<RichTextBox>("例文原語"), 5);
 			Assert.Equal(1, bar.Value);
@@ -124,37 +130,71 @@ namespace lantatia.Tests
 		[Fact]
 		public void 強制終了でプログラムが終わり文書を保存する()
 		{
-			// Application.Exit ends Windows Forms for the whole domain, so the program runs in a domain of its own.
 			string f = 環境.書く(環境.作業フォルダ(), "x.tsv", "a\tb\n");
-			AppDomain domain = AppDomain.CreateDomain("強制終了", null, AppDomain.CurrentDomain.SetupInformation);
-			try
-			{
-				domain.SetData("file", f);
-				domain.DoCallBack(強制終了);
-				Assert.Equal("exited", domain.GetData("result"));
-			}
-			finally { AppDomain.Unload(domain); }
+			string question;
+			Assert.Equal("exited", 別の領域で強制終了(f, out question));
 			Assert.Equal("a\tc", File.ReadAllLines(f)[0]);
 		}
 
-		/// <summary>The licence timer's forced close (認証タイマー.終了, from a timer thread) while the editor runs.</summary>
+		[Fact]
+		public void 強制終了で無題の文書の保存を取り消してもプログラムが終わる()
+		{
+			string question;
+			Assert.Equal("exited", 別の領域で強制終了(null, out question));
+			Assert.Contains("保存しますか", question);
+		}
+
+		/// <summary>Application.Exit ends Windows Forms for the whole domain, so the program runs in a domain of its own.</summary>
+		private static string 別の領域で強制終了(string file, out string question)
+		{
+			AppDomain domain = AppDomain.CreateDomain("強制終了", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				domain.SetData("file", file);
+				domain.DoCallBack(強制終了);
+				question = (string)domain.GetData("question");
+				return (string)domain.GetData("result");
+			}
+			finally { AppDomain.Unload(domain); }
+		}
+
+		/// <summary>
+		/// The licence timer's forced close (認証タイマー.終了, from a timer thread) while the editor runs,
+		/// on the given file changed, or on a changed untitled document whose save question is cancelled.
+		/// </summary>
 		private static void 強制終了()
 		{
 			var form = 主フォーム.作る(false);
-			form.ファイルを開く((string)AppDomain.CurrentDomain.GetData("file"));
+			string file = (string)AppDomain.CurrentDomain.GetData("file");
+			if (file != null) form.ファイルを開く(file);
+			else 主フォーム.メニュー(form, "menuNew");
 			主フォーム.部品<RichTextBox>(form, "訳文").Text = "c";
 			var 認証 = (認証関連.認証タイマー)FormatterServices.GetUninitializedObject(typeof(認証関連.認証タイマー));
 			typeof(認証関連.認証タイマー).GetField("tp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(認証, form);
-			string result = "exited";
+			string result = "exited", question = null;
+			// The question is asked on the timer's thread while the program's own thread waits, so it is answered from a thread of its own.
+			var 答え = new Thread(() =>
+			{
+				while (question == null)
+				{
+					Thread.Sleep(100);
+					Form box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Modal);
+					if (box == null) continue;
+					question = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+					利用者.押す(box.Controls.OfType<Button>().First(c => c.Text == "Cancel"));
+				}
+			}) { IsBackground = true };
+			答え.Start();
 			using (var 時計 = new System.Windows.Forms.Timer { Interval = 300 })
 			using (var 見張り = new System.Windows.Forms.Timer { Interval = 8000 })
 			{
 				時計.Tick += delegate { 時計.Stop(); new Thread(() => 認証.終了(null, null)).Start(); };
-				見張り.Tick += delegate { 見張り.Stop(); result = "still running"; form.Close(); };
+				見張り.Tick += delegate { 見張り.Stop(); result = "still running"; form.対訳.dirty = false; form.Close(); };
 				時計.Start();
 				見張り.Start();
 				Application.Run(form);
 			}
+			AppDomain.CurrentDomain.SetData("question", question);
 			AppDomain.CurrentDomain.SetData("result", form.IsDisposed ? result : "form open");
 		}
 	}

@@ -67,5 +67,24 @@ namespace lantatia.Tests
 			form.上書き保存();
 			Assert.Contains("sugar chains\t糖鎖", File.ReadAllLines(lantatia.iniFile["INI_VOCABULARY0"]));
 		}
+
+		[Fact]
+		public void 検索で見つけた文では選んだ語だけを登録する()
+		{
+			form.ファイルを開く(環境.書く(環境.作業フォルダ(), "e.tsv", "Glycoproteins are proteins.\t糖タンパク質\nAn enzyme cuts the substrate.\t酵素は基質を切る。\n"));
+			var 検索語 = 部品<TextBox>("検索語");
+			検索語.Text = "substrate";
+			利用者.クリック(検索語);
+			利用者.キー("Return");
+			Assert.Equal(1, form.対訳.Current);
+			Assert.Equal("", 部品<Label>("原稿用語").Text);
+			Assert.Equal("", 部品<Label>("対訳用語").Text);
+			利用者.クリック(部品<RichTextBox>("訳文"));
+			利用者.キー("Home Right Right Right shift+Right shift+Right");
+			Assert.Equal("基質", 部品<Label>("対訳用語").Text);
+			int count = form.統一用語集.Count;
+			利用者.キー("Return");
+			Assert.Equal(count, form.統一用語集.Count);
+		}
 	}
 }

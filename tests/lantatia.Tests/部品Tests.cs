@@ -56,6 +56,10 @@ namespace lantatia.Tests
 			Assert.Equal("Gene", 部品<Label>("srcB").Text);
 			Assert.Equal("ジーン", 部品<Label>("dstB").Text);
 			部品<TabControl>("下タブ").SelectedTab = 部品<TabPage>("tab辞書Tool");
+			Application.DoEvents();
+			var label = 部品<Label>("graveName");
+			Assert.True(label.Width >= label.PreferredWidth && label.Right <= label.Parent.ClientSize.Width);
+			Assert.DoesNotContain(label.Parent.Controls.Cast<Control>(), c => c != label && c.Visible && c.Bounds.IntersectsWith(label.Bounds));
 			部品<Button>("imperfAB").PerformClick();
 			Assert.Equal(new[] { "gene\t遺伝子", "Gene\tジーン" }, File.ReadAllLines(side));
 			Assert.Equal(-1, form.統一用語集.検索("gene"));
