@@ -131,7 +131,7 @@ namespace lantatia
       _typing_type = type;
     }
 
-    /// <summary>Forgets every step: after an edit that moves rows and records none (bulk tag deletion).</summary>
+    /// <summary>Forgets every step: when another document replaces the current one, or after an edit that moves rows and records none (bulk tag deletion).</summary>
     public void Clear()
     {
       _undo.Clear();

@@ -184,7 +184,7 @@ namespace lantatia.Tests
 					利用者.押す(box.Controls.OfType<Button>().First(c => c.Text == "Cancel"));
 				}
 			}) { IsBackground = true };
-			答え.Start();
+			if (file == null) 答え.Start();
 			using (var 時計 = new System.Windows.Forms.Timer { Interval = 300 })
 			using (var 見張り = new System.Windows.Forms.Timer { Interval = 8000 })
 			{
