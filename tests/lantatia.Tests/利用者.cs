@@ -44,11 +44,33 @@ namespace lantatia.Tests
 
 		public static void 打つ(string text) { xdotool("type --delay 50 " + text); 待つ(); }
 
-		/// <summary>Hands each modal dialog that opens, once, to 操作 (which uses xdotool without waiting).</summary>
+		/// <summary>
+		/// Hands each modal dialog that opens, once, to 操作 (which uses xdotool without waiting), as soon as it
+		/// is shown and a box of it has the keyboard focus; the pointer then rests on that box, so that the keys
+		/// typed reach the window system's client (the X focus follows the pointer) and the box.
+		/// </summary>
 		public static 自動応答 窓で(Action<Form> 操作)
 		{
 			var done = new HashSet<Form>();
-			return new 自動応答(f => { if (done.Add(f)) 操作(f); });
+			return new 自動応答(f =>
+			{
+				Control box = f.Visible ? 焦点(f) : null;
+				if (box == null || !done.Add(f)) return;
+				Point p = box.PointToScreen(new Point(box.Width / 2, box.Height / 2));
+				xdotool("mousemove " + p.X + " " + p.Y);
+				操作(f);
+			});
+		}
+
+		private static Control 焦点(Control c)
+		{
+			if (c.Focused) return c;
+			foreach (Control child in c.Controls)
+			{
+				Control found = 焦点(child);
+				if (found != null) return found;
+			}
+			return null;
 		}
 	}
 }
