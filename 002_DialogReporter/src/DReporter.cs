@@ -11,11 +11,13 @@ namespace DialogReporter
 		/// </summary>
 		static protected InfoDialog myDialog=null;
 		static protected int refCount=0;
+		static int instances=0;
 		const int conMax=5;
 		public static string[] mes5=null;
 
 		public DReporter(Form owner)
 		{
+			System.Threading.Interlocked.Increment(ref instances);
 			if( myDialog != null )
 				return;
 
@@ -76,8 +78,10 @@ namespace DialogReporter
 			refCount=0;
 		}
 
+		// The shared dialog is let go only with the last instance.
 		~DReporter(){
-			myDialog = null;
+			if( System.Threading.Interlocked.Decrement(ref instances) == 0 )
+				myDialog = null;
 		}
 		public DialogResult MessageBox(string message)
 		{ return System.Windows.Forms.MessageBox.Show(myDialog, message); }

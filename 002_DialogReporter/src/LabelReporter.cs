@@ -30,6 +30,7 @@ namespace DialogReporter
     /// Hide saves the current text so the next Show can restore it after the box is cleared.
     /// </summary>
     public void Hide(){
+      if( label==null)return;
       if( tmpMsg == null )
 	tmpMsg = label.Text;
       if( !(tmpMsg.Equals(label.Text)) )

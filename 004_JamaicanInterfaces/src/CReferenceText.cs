@@ -127,11 +127,11 @@ namespace JamaicanInterfaces
 
 		public void SetContent( string Title, string Content, string status )
 		{
-			// The current handler gets one last report before the call below clears it and makes
-			// the text read-only.
+			// The current handler gets one last report of the edited text before the call below
+			// clears it and makes the text read-only.
 			if( ModifiedCallback != null )
 			{
-				ModifiedCallback( orgText, Content, CallerArg );
+				ModifiedCallback( orgText, this.Content, CallerArg );
 			}
 			
 			SetContent( Title, Content, status, null, null );
@@ -139,8 +139,9 @@ namespace JamaicanInterfaces
 		public void SetContent( string Title, string Content, string status, Callback OnModify, string callerArg )
 		{
 			TitleLabel.Text	= Title;
-			// The setter runs before orgText is assigned, so its TextChanged reaches the previous
-			// handler with the previous orgText and CallerArg.
+			// The previous handler is let go first, so the setter's TextChanged reaches no handler
+			// and the new text is not reported to it as an edit.
+			ModifiedCallback = null;
 			orgText = this.Content = Content;
 
 			if( status != null )

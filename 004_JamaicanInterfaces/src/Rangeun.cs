@@ -177,6 +177,7 @@ namespace JamaicanInterfaces {
 				p.StartInfo.CreateNoWindow = ((noWindow));
 				p.StartInfo.UseShellExecute = true;
 				p.Start();
+				p.Dispose();
 			}catch(Exception){
 				try{
 					System.Diagnostics.Process.Start("xdg-open", "\"" + exec.Replace('\\', Path.DirectorySeparatorChar) + "\"");

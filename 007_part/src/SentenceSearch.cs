@@ -252,7 +252,7 @@ namespace 過去問ユニット
 					bool replace = true;
 					foreach(CharacterRange hola in laArray)
 					{
-						replace &= cr.First == hola.First && cr.Length == hola.Length;
+						replace &= !(cr.First == hola.First && cr.Length == hola.Length);
 					}
 					if (replace)
 					{
@@ -428,7 +428,7 @@ namespace 過去問ユニット
 						return i;
 					}
 				}
-				for( int i = result_index - 1; i > 0; i --)
+				for( int i = result_index - 1; i >= 0; i --)
 				{
 					if (!si[i].IgnoreFirstTarget)
 					{

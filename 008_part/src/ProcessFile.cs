@@ -36,9 +36,11 @@ namespace 原文と訳文 {
         public void process() {
             ProcessFileOption option=new ProcessFileOption(defaultTabStatus_);
             // Cancel returns before the progress window is shown or the form is disabled, so
-            // nothing needs restoring.
-            if(option.ShowDialog(mainForm_)==DialogResult.Cancel)
+            // nothing needs restoring. The dialog is disposed once it has been read.
+            if(option.ShowDialog(mainForm_)==DialogResult.Cancel) {
+                option.Dispose();
                 return;
+            }
             cEng原文テキスト cEngText=new cEng原文テキスト();
             cEngText.reps=reps_;
             if(reps_!=null)
@@ -47,8 +49,8 @@ namespace 原文と訳文 {
             // can't start a second run.
             if(mainForm_!=null)
                 mainForm_.Enabled=false;
-            string[] result=cEngText.文章に分割(option.InputFileName,option.KeepTabAndNewLine);
             try {
+                string[] result=cEngText.文章に分割(option.InputFileName,option.KeepTabAndNewLine);
                 // The output uses the encoding found when reading the input. false overwrites an
                 // existing file, and the dialog has already asked before replacing it.
                 using(StreamWriter sw=new StreamWriter(option.OutputFileName,false,cEngText.Encoding)) {
@@ -77,6 +79,7 @@ namespace 原文と訳文 {
                 }
                 if(reps_!=null)
                     reps.Progress.Hide();
+                option.Dispose();
             }
         }
 

@@ -72,10 +72,8 @@ namespace lantatia
 
                     ((c用語集)_byg).置換(remove_null(_原語before[i]), remove_null(_訳語before[i]), i);
 
-                    // An empty or null comment is not written, so the comment already on that row
-                    // is kept.
-                    if (_コメントbefore[i] != null && _コメントbefore[i] != "")
-                        _byg.用語対集[i].拡張 = _コメントbefore[i];
+                    // The comment is put back as it was, an empty one included.
+                    _byg.用語対集[i].拡張 = remove_null(_コメントbefore[i]);
                 }
                 for (int i = _count_after - 1; i >= _count_before; i--)
                 {
@@ -88,8 +86,7 @@ namespace lantatia
                 {
                     ((c用語集)_byg).置換(remove_null(_原語before[i]), remove_null(_訳語before[i]), i);
 
-                    if (_コメントbefore[i] != null && _コメントbefore[i] != "")
-                        _byg.用語対集[i].拡張 = _コメントbefore[i];
+                    _byg.用語対集[i].拡張 = remove_null(_コメントbefore[i]);
 
                 }
                 // Rows that existed only before the load are added back with 登録. That call takes
@@ -115,8 +112,7 @@ namespace lantatia
                 {
                     ((c用語集)_byg).置換(remove_null(_原語after[i]), remove_null(_訳語after[i]), i);
 
-                    if (_コメントafter[i] != null && _コメントafter[i] != "")
-                        _byg.用語対集[i].拡張 = _コメントafter[i];
+                    _byg.用語対集[i].拡張 = remove_null(_コメントafter[i]);
                 }
                 for (int i = _count_before; i < _count_after; i++)
                 {
@@ -131,8 +127,7 @@ namespace lantatia
                 {
                     ((c用語集)_byg).置換(remove_null(_原語after[i]), remove_null(_訳語after[i]), i);
 
-                    if (_コメントafter[i] != null && _コメントafter[i] != "")
-                        _byg.用語対集[i].拡張 = _コメントafter[i];
+                    _byg.用語対集[i].拡張 = remove_null(_コメントafter[i]);
                 }
                 // Redo mirrors undo. Extra rows are deleted from the highest index down to
                 // _count_after.

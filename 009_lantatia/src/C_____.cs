@@ -673,12 +673,12 @@ namespace lantatia
 						f1 = _sn.RemoveAllTag(byg.用語対集[i].原語);
 						f2 = _sn.RemoveAllTag(byg.用語対集[i].訳語);
 						f3 = byg.用語対集[i].拡張;
-						if (f1.Length != byg.用語対集[i].原語.Length)
+						if (f1 != null && f1.Length != byg.用語対集[i].原語.Length)
 						{
 							byg.用語対集[i].原語 = f1;
 							dirty = true;
 						}
-						if (f2.Length != byg.用語対集[i].訳語.Length)
+						if (f2 != null && f2.Length != byg.用語対集[i].訳語.Length)
 						{
 							byg.用語対集[i].訳語 = f2;
 							dirty = true;

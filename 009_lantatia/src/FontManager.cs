@@ -39,6 +39,7 @@ namespace lantatia
 			//all_ff 配列の内容をff 配列にコピーします。
 			FontFamily[] ff = (FontFamily[])all_ff.Clone();
 			all_ff = null;//不要になった時点で開放
+			ifc.Dispose();
 
 			// This counts the dropped entries, and the count sizes the output array. It must match
 			// the nulls set below.

@@ -29,6 +29,7 @@ namespace lantatia
         {
             targetRichText.KeyDown += ignoreDefaultShortCutKeys;
             targetRichText.KeyDown += ignoreAltXKeyDown;
+            targetRichText.KeyUp += ignoreAltXKeyUp;
             targetRichText.TextChanged += ignoreAltXTextChanged;
             targetRichText.LostFocus += ignoreAltXLostFocus;
             targetRichText.GotFocus += ignoreAltXGotFocus;

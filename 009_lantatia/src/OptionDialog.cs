@@ -621,6 +621,7 @@ namespace lantatia
 			this.SUBSTITUTION_SEPALOG.TabIndex = 27;
 			this.SUBSTITUTION_SEPALOG.Text = "|";
 			this.SUBSTITUTION_SEPALOG.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+			this.SUBSTITUTION_SEPALOG.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.SUBSTITUTION_EPILOG_KeyPress);
 			this.SUBSTITUTION_SEPALOG.TextChanged += new System.EventHandler(this.AddOption);
 			// 
 			// Replace_AfterLabel
@@ -937,10 +938,21 @@ namespace lantatia
 		#region ---オプションが隠れたり見えたりするイベントダヨ---
 		private void OptionDialog_VisibleChanged(object sender, System.EventArgs e)
 		{
-			// Reloading discards unsaved marker edits. Setting Text runs AddOption for each box
-			// whose text changes, so changeOption then holds those stored values again.
+			// Reloading discards unsaved marker edits, font picks and backup checks. Setting Text
+			// runs AddOption for each box whose text changes, so changeOption then holds those
+			// stored values again.
 			if(!this.Visible)
+			{
 				InitReplace();
+				if(_fontManager != null)
+				{
+					ShowCurNameSize();
+					IniFontType();
+				}
+				CREATE_BACKUP_FILE.Checked = myMem.CREATE_BACKUP_FILE;
+				CONTAIN_DATE_IN_BACKUPFILENAME.Checked = myMem.CONTAIN_DATE_IN_BACKUPFILENAME;
+				CONTAIN_TIME_IN_BACKUPFILENAME.Checked = myMem.CONTAIN_TIME_IN_BACKUPFILENAME;
+			}
 		}
 		#endregion ---
 
@@ -1289,7 +1301,7 @@ namespace lantatia
 
 		private void ChkKeyVal(KeyPressEventArgs e)
 		{
-			// Only the PROLOG and EPILOG boxes route their key presses here; setting Handled drops
+			// The PROLOG, SEPALOG and EPILOG boxes route their key presses here; setting Handled drops
 			// the typed character, so '[' and ']' never reach the box by typing.
 			if(ng_symbol.IndexOf(e.KeyChar) >= 0)
 				e.Handled = true;

@@ -151,11 +151,11 @@ namespace lantatia
             get { return this.臨時同類チャンク; }
             set { this.臨時同類チャンク = value; }
         }
-        private void 臨時不全チャンク送り(用語対 yog)
+        private bool 臨時不全チャンク送り(用語対 yog)
         {
             // With no file name set, pairs are not written and the caller still goes on to delete
-            // them.
-            if (臨時不全チャンク == null || 臨時不全チャンク == "") return;
+            // them. A file that cannot be written is reported, and false keeps the pairs.
+            if (臨時不全チャンク == null || 臨時不全チャンク == "") return true;
             //
             StreamWriter fp = null;
             try
@@ -180,16 +180,19 @@ namespace lantatia
             catch (System.Exception e)
             {
                 // ﾌｧｲﾙを開くのに失敗したとき
+                MessageBox.Show(臨時不全チャンク + "\nに書き出せませんでした。", "TraTool", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             finally
             {
                 // ﾌｧｲﾙを閉じる
                 if (fp != null) fp.Close();
             }
+            return true;
         }
-        private void 臨時同類チャンク送り(用語対 yog)
+        private bool 臨時同類チャンク送り(用語対 yog)
         {
-            if (臨時同類チャンク == null || 臨時同類チャンク == "") return;
+            if (臨時同類チャンク == null || 臨時同類チャンク == "") return true;
             //
             StreamWriter fp = null;
             try
@@ -209,12 +212,15 @@ namespace lantatia
             catch (System.Exception e)
             {
                 // ﾌｧｲﾙを開くのに失敗したとき
+                MessageBox.Show(臨時同類チャンク + "\nに書き出せませんでした。", "TraTool", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             finally
             {
                 // ﾌｧｲﾙを閉じる
                 if (fp != null) fp.Close();
             }
+            return true;
         }
         #endregion	// 不全送り
         //
@@ -309,12 +315,13 @@ namespace lantatia
         public void otherCheck(c拡張用語集 xyg)
         {
             this.yg = xyg;
-            比較辞書.クリア();
             openFileDialog1.Title = "原稿読み込み";
             openFileDialog1.Filter = "tsv files (*.tsv;*.txt)|*.tsv;*.txt|All files (*.*)|*.*";
 
+            // A cancel keeps the earlier comparison dictionary, which the detector still uses.
             if (DialogResult.Cancel == this.openFileDialog1.ShowDialog())
                 return;
+            比較辞書.クリア();
             string path = this.openFileDialog1.FileName;
             if (path == null) return;
             refFile.Text = path;
@@ -344,8 +351,7 @@ namespace lantatia
             if (imperf.x < 0) return;
             Atan = yg.get用語対(imperf.x);
             Btan = myRef.get用語対(imperf.y);
-            臨時同類チャンク送り(Atan);
-            臨時同類チャンク送り(Btan);
+            if (!臨時同類チャンク送り(Atan) || !臨時同類チャンク送り(Btan)) return;
 
             // Looks the pair up again by value to get its current index before deleting it.
             int x = yg.indexOf(Atan);
@@ -360,8 +366,7 @@ namespace lantatia
 
             Atan = yg.get用語対(imperf.x);
             Btan = myRef.get用語対(imperf.y);
-            臨時同類チャンク送り(Atan);
-            臨時同類チャンク送り(Btan);
+            if (!臨時同類チャンク送り(Atan) || !臨時同類チャンク送り(Btan)) return;
             // In a self check B lives in yg, so it is removed; otherwise B's source and target
             // overwrite entry x in yg.
             if (this.yg == this.myRef)
@@ -381,8 +386,7 @@ namespace lantatia
 
             Atan = yg.get用語対(imperf.x);
             Btan = myRef.get用語対(imperf.y);
-            臨時不全チャンク送り(Atan);
-            臨時不全チャンク送り(Btan);
+            if (!臨時不全チャンク送り(Atan) || !臨時不全チャンク送り(Btan)) return;
 
             // After removing x, indices above it shift down, so B is searched for by value instead
             // of using imperf.y. Against another dictionary, B's pair takes A's place.

@@ -261,16 +261,17 @@ namespace lantatia
                     {
                         int val = origin[i];
                         // A new group starts at the first index that reaches the cumulative size
-                        // of the glossaries seen so far; cur_ind moves forward only one glossary
-                        // per new group, so an index that skips a glossary is counted in the next
-                        // group.
+                        // of the glossaries seen so far; cur_ind moves past every glossary the
+                        // index skips, so glossaries without hits do not split the next group.
                         if(val >= cur_sum)
                         {
                             stk.Push(arrarr);
                             arrarr = new ArrayList();
                             arrarr.Add(val);
-                            ++cur_ind;
-                            cur_sum = get_total_count(cur_ind);
+                            while (val >= cur_sum) {
+                                ++cur_ind;
+                                cur_sum = get_total_count(cur_ind);
+                            }
                         }else{
                             arrarr.Add(val);
                         }

@@ -459,7 +459,6 @@ namespace lantatia
 					if(検索単語[gx] == null)
 						検索単語[gx] = new string[maxCond];
 					検索グループ数 = gx;
-					文字列 = 文字列.Substring(1);
 				}
 				if(c == 0)
 				{
@@ -765,7 +764,7 @@ namespace lantatia
 				
 				int endMarkOfTranslated = rest.IndexOf("∉");
 				int afterComment = rest.IndexOf(ReplaceStyle.AFTER_SEPERATOR);
-				if (endMarkOfTranslated > 0 && afterComment < endMarkOfTranslated || 
+				if (endMarkOfTranslated > 0 && afterComment > 0 && afterComment < endMarkOfTranslated || 
 					endMarkOfTranslated < 0 && afterComment > 0)
 				{
 					src = before + 
@@ -868,7 +867,8 @@ namespace lantatia
 		/// the last colon, which is the translation without its comment. Mode 2 keeps only the text
 		/// after the last colon, which is the comment; when there is no colon it keeps everything
 		/// after sepa. LastIndexOf(pro) before each epilog means the innermost open block is
-		/// handled first. An unclosed prolog stops processing and returns the text as it stands.
+		/// handled first; the search goes on after each block, and a block without sepa is left as
+		/// it is. An unclosed prolog stops processing and returns the text as it stands.
 		/// Any other mode returns org unchanged.
 		/// </summary>
 		public string 置換部分を非表示(string org, int mode, string pro, string sepa, string epi, string colon)
@@ -878,7 +878,7 @@ namespace lantatia
 			{
 				case 1:
 					int loc;
-					for(loc = buf.IndexOf(pro);loc >= 0;loc = buf.IndexOf(pro))
+					for(loc = buf.IndexOf(pro);loc >= 0;)
 					{
 						int eLoc = buf.IndexOf(epi, loc + pro.Length);
 						if(eLoc < 0)
@@ -911,7 +911,7 @@ namespace lantatia
 					}
 					return buf;
 				case 2:
-					for(loc = buf.IndexOf(pro);loc >= 0;loc = buf.IndexOf(pro))
+					for(loc = buf.IndexOf(pro);loc >= 0;)
 					{
 						int eLoc = buf.IndexOf(epi, loc + pro.Length);
 						if(eLoc < 0)
@@ -955,15 +955,17 @@ namespace lantatia
 		{
 			try
 			{
-				StreamReader sr = new StreamReader(fName, System.Text.Encoding.Default, true);
-				int i;
-				for(i = 0;i < 200;i++)
+				using (StreamReader sr = new StreamReader(fName, System.Text.Encoding.Default, true))
 				{
-					string st = sr.ReadLine();
-					if(st == null)
-						return true;
-					if(st.IndexOf('\t') >= 0)
-						return false;
+					int i;
+					for(i = 0;i < 200;i++)
+					{
+						string st = sr.ReadLine();
+						if(st == null)
+							return true;
+						if(st.IndexOf('\t') >= 0)
+							return false;
+					}
 				}
 			}
 			catch(System.Exception)
@@ -1224,7 +1226,7 @@ namespace lantatia
 		}
 		public void 左連結2()
 		{
-			if (Current > 監修対訳.Length - 1)
+			if (Current >= 監修対訳.Length - 1)
 				return ;
 			cSerialNumber SN = new cSerialNumber();
 			string st;
@@ -1488,7 +1490,8 @@ namespace lantatia
 				form.Enabled = true;
 				form.Focus();
 			}
-			reps.Progress.Hide();
+			if (reps != null)
+				reps.Progress.Hide();
 			Application.DoEvents();
 		}
 		if(i < 0)

@@ -178,12 +178,15 @@ namespace lantatia
 							{
 								System.Drawing.RectangleF gaiji_graph =
 									gaiji_regions[j].GetBounds(gph);
-								gph.DrawLine(new System.Drawing.Pen(Color.FromArgb(192,96,96), 1),
+								using (System.Drawing.Pen pen = new System.Drawing.Pen(Color.FromArgb(192,96,96), 1))
+								gph.DrawLine(pen,
 									new Point(Rectangle.Round(gaiji_graph).Left,
 									Rectangle.Round(gaiji_graph).Bottom-1),
 									new Point(Rectangle.Round(gaiji_graph).Right,
 									Rectangle.Round(gaiji_graph).Bottom-1));
+								gaiji_regions[j].Dispose();
 							}
+							strfmt.Dispose();
 						}
 					}
 				}
@@ -222,18 +225,22 @@ namespace lantatia
 							{
 								System.Drawing.RectangleF gaiji_graph =
 									gaiji_regions[j].GetBounds(gph);
-								gph.DrawLine(new System.Drawing.Pen(Color.FromArgb(192,96,96), 1),
+								using (System.Drawing.Pen pen = new System.Drawing.Pen(Color.FromArgb(192,96,96), 1))
+								gph.DrawLine(pen,
 									new Point(Rectangle.Round(gaiji_graph).Left,
 									Rectangle.Round(gaiji_graph).Bottom-1),
 									new Point(Rectangle.Round(gaiji_graph).Right,
 									Rectangle.Round(gaiji_graph).Bottom-1));
+								gaiji_regions[j].Dispose();
 							}
+							strfmt.Dispose();
 						}
 					}
 				}
 
 			gph.Dispose();
 			gph = null;	
+			brush.Dispose();
 		}
 		protected void 参考用語ひとつを描画(int x, int y, 用語対 単語)
 		{
@@ -256,6 +263,7 @@ namespace lantatia
 
 			gph.Dispose();
 			gph = null;
+			brush.Dispose();
 		}
 		protected void 用語ひとつを赤く描画(int x, int y, 用語対 単語)
 		{
@@ -279,6 +287,7 @@ namespace lantatia
 
 			gph.Dispose();
 			gph = null;
+			brush.Dispose();
 		}
 		protected void ShowScroll()
 		{
@@ -321,14 +330,14 @@ namespace lantatia
 			}
 
 			int LastPage;
-			// With 100 terms, Rows 10 and Cols 2, LastPage is (100/10+1)-2 = 9, so TopOffset is
-			// limited to 9*10-1 = 89.
-			LastPage = ( 内容.Count / Rows + 1) - Cols;
+			// LastPage is the last top row that still fills the view: with 100 terms, Rows 10 and
+			// Cols 2 it is (100-20+1)/2 = 40, so TopOffset is limited to 80, a whole row.
+			LastPage = (内容.Count - Rows * Cols + Cols - 1) / Cols;
 			if (LastPage <0)
 				LastPage = 0;
 
-			if (TopOffset >= LastPage * Rows)
-				TopOffset = LastPage * Rows -1;	// ページ端まで
+			if (TopOffset > LastPage * Cols)
+				TopOffset = LastPage * Cols;	// ページ端まで
 
 			if (TopOffset < 0)
 				TopOffset = 0;	//範囲外チェック
@@ -637,6 +646,7 @@ namespace lantatia
 						break;
 					} else {
 						文字列 = 文字列.Substring(1);
+						si = 文字列.IndexOfAny(separator.ToCharArray(), 0);
 					}
 				} else {
 					// 先頭文字列だけを記録

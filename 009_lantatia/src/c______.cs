@@ -33,7 +33,7 @@ namespace lantatia
 			結果.Width = width - 2;
 			// Leaves room at the bottom for the query box and the clear button, which share the
 			// top position height - 26.
-			結果.Height = height - 25;
+			結果.Height = height - 27;
 			textBox1.Width = width - 60;
 			textBox1.Top = クリア.Top = height - 26;
 			クリア.Width = 56;
@@ -213,7 +213,7 @@ namespace lantatia
 					}
 					else
 					{
-						cq.Enqueue(query.Substring(0, idx2));
+						if (idx2 > 0) cq.Enqueue(query.Substring(0, idx2));
 						if (query.Length <= idx2) break;
 						query = query.Substring(idx2 + 1);
 					}
@@ -242,7 +242,7 @@ namespace lantatia
 					{
 						if (query.Length <= 1) break;
 						query = query.Substring(1);
-						break;
+						continue;
 					}
 					if (query.Length > 0)
 					{

@@ -211,7 +211,7 @@ namespace WordHash {
 						if( Count >= hashSize ) return 0;
 						Hash++; Hash &= (hashSize-1);
 					}
-				}
+				}else return Hash;
 				ハッシュ[Hash] = new 単語エントリー();
 				Q.Enqueue( ハッシュ[Hash] );
 			}
@@ -272,9 +272,9 @@ namespace WordHash {
 			単語エントリー[] temp = new 単語エントリー[Q.Count];
 			Q.CopyTo( temp, 0 );
 			tempQ = new cGenericQ();
-			// The queue is rebuilt from back to front, keeping only entries with a word and a
-			// nonzero count, so their order is reversed.
-			for( long i = temp.Length-1; i>=0; i-- ){
+			// The queue is rebuilt in its order, keeping only entries with a word and a nonzero
+			// count.
+			for( long i = 0; i<temp.Length; i++ ){
 				if( temp[i] != null ){
 					if( (temp[i].word != null) && (temp[i].count != 0 ) ){
 						tempQ.Enqueue( temp[i] );
@@ -293,9 +293,10 @@ namespace WordHash {
 			long Hash = GetMatchHash( 単語 );
 			if( ハッシュ[Hash] == null )return false;
 			if( !単語.Equals( ハッシュ[Hash].word ) ) return false;
-			// Only the queue entry goes; the slot stays filled, so probe chains running past it
-			// still reach later words.
+			// The queue entry goes and the slot keeps an entry with an empty word, so probe chains
+			// running past it still reach later words while the discarded word is no longer found.
 			Q.KillQueue( ハッシュ[Hash] );
+			ハッシュ[Hash] = new 単語エントリー(); ハッシュ[Hash].word = "";
 			return true;
 		}
 		#endregion

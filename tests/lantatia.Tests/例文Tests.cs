@@ -47,6 +47,12 @@ namespace lantatia.Tests
 			Assert.Equal(new[] { 4, 5 }, ix);
 			探せ.検索条件設定("研究");
 			Assert.Equal(new[] { 6 }, 探せ.検索("研究", yg));
+			var wb = new wordBreakerCore();
+			wb.Split("aa bb cc dd", 3, 3, "bb");
+			Assert.Equal(new[] { "aa", "bb", "cc", "dd" }, wb.words);
+			Assert.Equal(2, wb.サーチの対象となる終わりの単語のインデックス);
+			var 例 = new cインスタント過去問(new System.Windows.Forms.RichTextBox(), new System.Windows.Forms.RichTextBox(), new System.Windows.Forms.HScrollBar());
+			Assert.Equal("walk", 例.尻尾きり("walking"));
 		}
 
 		[Fact]

@@ -31,6 +31,18 @@ namespace lantatia.Tests
 			Assert.True(File.Exists(bak));
 			Assert.Contains("りんご", File.ReadAllText(bak));
 			ini["CREATE_BACKUP_FILE"] = "0";
+			string u16 = Path.Combine(dir, "rev.tsv");
+			File.WriteAllText(u16, "りんご\tapple\n", System.Text.Encoding.Unicode);
+			var rev = new cBasic用語集(環境.報告());
+			Assert.True(rev.反転読み込み(u16));
+			Assert.True(rev.書き出し(u16));
+			Assert.Equal("りんご\tapple", File.ReadAllLines(u16, System.Text.Encoding.Unicode)[0]);
+			Assert.Equal(0xFF, File.ReadAllBytes(u16)[0]);
+			// Serials that skip numbers put translations at their own rows and keep them.
+			var doc = new cBasic用語集(環境.報告());
+			foreach (string s in new[] { "one", "two", "three", "four" }) doc.登録(s, "");
+			Assert.True(new 翻訳者渡し分(null, null).訳文のみ読み込み(環境.書く(dir, "ser.txt", "一[001]\n三[003]\n"), doc, null));
+			Assert.Equal(new[] { "一[001]", "", "三[003]" }, new[] { doc.用語対集[0].訳語, doc.用語対集[1].訳語, doc.用語対集[2].訳語 });
 		}
 
 		[Fact]
@@ -51,6 +63,15 @@ namespace lantatia.Tests
 			yg.クリア();
 			yg.登録("ribosome", "リボソーム");
 			Assert.Equal(1, yg.文中にあるチャンクのリスト("Ribosomes").Count);
+			Assert.Equal(9, new 単純比較().完全一致する位置("cats and cat", "cat"));
+			yg.append非重複(new 用語対 { 原語 = "ribosome", 訳語 = "リボソーム" });
+			Assert.Equal(1, yg.Count);
+			Assert.False(yg.SetCurrent(5));
+			var other = new c拡張用語集(環境.報告());
+			other.登録("gene", "遺伝子");
+			yg.append無差別(other);
+			yg.append非重複(other);
+			Assert.Equal(1, yg.Count);
 		}
 
 		[Fact]
@@ -67,6 +88,9 @@ namespace lantatia.Tests
 			var empty = new[] { new 用語対 { 原語 = "abcabc", 訳語 = "" } };
 			new c編集検索().全置換("abc", "", false, false, false, false, true, false, empty);
 			Assert.Equal("", empty[0].原語);
+			var zero = new[] { new 用語対 { 原語 = "abc", 訳語 = "" } };
+			Assert.True(System.Threading.Tasks.Task.Run(() => new c編集検索().全置換("b*", "", false, true, false, false, true, false, zero)).Wait(10000));
+			Assert.Equal("ac", zero[0].原語);
 		}
 
 		[Fact]
@@ -108,6 +132,15 @@ namespace lantatia.Tests
 			var e2 = new WordHash.単語エントリー { word = "a", count = 3 };
 			merged.単語エントリーの登録(new[] { e, e2 });
 			Assert.Equal(5, merged.get単語エントリー("a").count);
+			var q = new WordHash.cGenericHash();
+			foreach (string w in new[] { "x", "y", "z" }) q.登録とカウント(w);
+			long slot = q.カウントなし登録("y");
+			Assert.Equal(1, q.get単語エントリー("y").count);
+			Assert.True(q.破棄("x"));
+			Assert.False(q.カウントなし存在確認("x"));
+			Assert.Equal(slot, q.カウントなし登録("y"));
+			q.Qを整理();
+			Assert.Equal(new[] { "y", "z" }, Array.ConvertAll(q.リストの抽出(), o => ((WordHash.単語エントリー)o).word));
 		}
 
 		[Fact]

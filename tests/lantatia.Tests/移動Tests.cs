@@ -51,6 +51,13 @@ namespace lantatia.Tests
 			部品<TextBox>("検索語").Text = "(ligand surface) cell";
 			主フォーム.メニュー(form, "menuSearch");
 			Assert.Equal(3, form.対訳.Current);
+			form.行移動(1);
+			部品<TextBox>("検索語").Text = "(ligand cell)surface";
+			主フォーム.メニュー(form, "menuSearch");
+			Assert.Equal(3, form.対訳.Current);
+			var 原文 = 部品<RichTextBox>("原文");
+			原文.Select(原文.Text.IndexOf("surface"), 1);
+			Assert.Equal(Color.FromArgb(128, 0, 255).ToArgb(), 原文.SelectionColor.ToArgb());
 		}
 
 		[Fact]

@@ -92,6 +92,12 @@ namespace lantatia.Tests
 			主フォーム.メニュー(form, "menuUndo");
 			一斉置換("マーキング付置換");
 			Assert.Equal("The 『遺伝子』 and 『タンパク質』.", form.対訳.対訳(0).訳語);
+			foreach (string mode in new[] { "menuRep1", "menuRep2" })
+			{
+				主フォーム.メニュー(form, mode);
+				Assert.Equal("The 『遺伝子』 and 『タンパク質』.", 部品<RichTextBox>("訳文").Text);
+			}
+			主フォーム.メニュー(form, "menuRep0");
 			主フォーム.メニュー(form, "menuUndo");
 			一斉置換("置換と原文");
 			Assert.Equal("The 『gene|遺伝子』 and 『protein|タンパク質』.", form.対訳.対訳(0).訳語);

@@ -68,6 +68,16 @@ namespace lantatia.Tests
 			主フォーム.メニュー(form, "menuSelfCheck");
 			部品<Button>("imperfA").PerformClick();
 			Assert.Equal(new[] { "cell\t細胞", "cell\tセル" }, File.ReadAllLines(Path.Combine(フォルダ.UserWorkDir, "同類チャンク.tsv")));
+			form.統一用語集.登録("Cell", "セル2");
+			File.Delete(side);
+			Directory.CreateDirectory(side);
+			主フォーム.メニュー(form, "menuSelfCheck");
+			using (var answer = new 自動応答(DialogResult.OK))
+			{
+				部品<Button>("imperfAB").PerformClick();
+				Assert.Contains("書き出せませんでした", answer.全文);
+			}
+			Assert.True(form.統一用語集.検索("cell") >= 0 && form.統一用語集.検索("Cell") >= 0);
 		}
 
 		[Fact]
@@ -78,7 +88,10 @@ namespace lantatia.Tests
 			using (利用者.窓で(f => { 利用者.xdotool("type --delay 20 " + other); 利用者.xdotool("key Return"); }))
 				部品<Button>("otherCheckButton").PerformClick();
 			Assert.Equal("Gene", 部品<Label>("srcB").Text);
-			部品<Button>("imperfAB").PerformClick();
+			using (利用者.窓で(f => 利用者.xdotool("key Escape")))
+				部品<Button>("otherCheckButton").PerformClick();
+			using (new 自動応答(DialogResult.OK))
+				部品<Button>("imperfAB").PerformClick();
 			Assert.Equal(4, form.統一用語集.Count);
 			Assert.Equal("Gene\tジーン", form.統一用語集.get用語対(1).原語 + "\t" + form.統一用語集.get用語対(1).訳語);
 			Assert.Contains("gene\t遺伝子", File.ReadAllLines(Path.Combine(フォルダ.UserWorkDir, "不全チャンク.tsv")));
@@ -96,6 +109,8 @@ namespace lantatia.Tests
 			部品<TextBox>("用語表検索").Text = "apple";
 			部品<Button>("用語表検索go").PerformClick();
 			var 表 = form.用語表;
+			表.SetHighlight(2); 表.ShowMicroEdit();
+			Assert.Equal("apple tart", 部品<TextBox>("用語表原語").Text);
 			Assert.Contains(Enumerable.Range(0, 表.対訳候補Count2), i => { 表.SetHighlight(i); 表.ShowMicroEdit(); return 部品<TextBox>("用語表原語").Text == "apple juice"; });
 			部品<TextBox>("用語表訳語").Text = "果汁";
 			キー(部品<TextBox>("用語表訳語"), Keys.Enter);
@@ -157,6 +172,33 @@ namespace lantatia.Tests
 			Assert.Equal("membrane protein", box.Text);
 			キー(box, Keys.Down);
 			Assert.Equal("protein", box.Text);
+		}
+
+		private class 報告窓 : DialogReporter.DReporter
+		{
+			public 報告窓() : base(null) { }
+			public static Form 窓 { get { return myDialog; } }
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void 報告窓を捨てる() { new 報告窓(); }
+
+		[Fact]
+		public void 進行状況の窓は使われている間残りコメント欄は直した文を前の持ち主に返す()
+		{
+			var 使用中 = new 報告窓();
+			報告窓を捨てる();
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.NotNull(報告窓.窓);
+			GC.KeepAlive(使用中);
+			new DialogReporter.LabelReporter().Hide();
+			var 欄 = new JamaicanInterfaces.CReferenceText();
+			var 報告 = new System.Collections.Generic.List<string>();
+			欄.SetContent("コメント", "A", null, (o, c, a) => 報告.Add(a + ":" + c), "1");
+			欄.contentText.Text = "A2";
+			欄.SetContent("コメント", "B", null);
+			Assert.Equal("1:A2", 報告.Last());
 		}
 
 		[Fact]

@@ -255,8 +255,9 @@ namespace 対訳ローダ
                 before = 対訳書[n].原語;
                 対訳書[n].原語 = before.Substring(0, 一致開始位置) + dst + before.Substring(一致開始位置 + 一致長さ);
                 // Move the resume point to the end of the replacement so replaced text is not
-                // searched again: SearchInString resumes at 一致開始位置 + 一致長さ; i--
-                // rescans the same sentence.
+                // searched again: SearchInString resumes at 一致開始位置 + 一致長さ, one further
+                // after a zero-length match; i-- rescans the same sentence.
+                if (一致長さ == 0) 一致開始位置++;
                 一致開始位置 += (dst.Length - 1);
                 一致長さ = 1;
                 i--;
@@ -280,6 +281,7 @@ namespace 対訳ローダ
               counter++;
               before = 対訳書[n].訳語;
               対訳書[n].訳語 = before.Substring(0, 一致開始位置) + dst + before.Substring(一致開始位置 + 一致長さ);
+              if (一致長さ == 0) 一致開始位置++;
               一致開始位置 += (dst.Length - 1);
               一致長さ = 1;
               i--;

@@ -137,7 +137,7 @@ namespace 対訳ファイラー
         return -1;
       for (int i = 開始位置; i < 文.Length - チャンク.Length + 1; i++)
       {
-        if (チャンクの一致(文, i, チャンク))
+        if (チャンクの一致(文, i, チャンク) && (i + チャンク.Length == 文.Length || punc.IndexOf(文[i + チャンク.Length]) >= 0))
         {
           if (i > 0)
           {

@@ -381,7 +381,7 @@ namespace 対訳ファイラー
         return;
       }
       // With no shelf at all, a default glossary is created first. If shelves exist but current is
-      // null, the loop below dereferences current without a null check.
+      // null (a failed SetCurrent), nothing is merged, as in the overloads below.
       if ((current == null) && (用語集Count == 0))
       {
         // 用語集がないので、追加する先がない。
@@ -394,6 +394,7 @@ namespace 対訳ファイラー
       }
       // Every source shelf is merged into the current shelf only; the source shelf structure is
       // not kept.
+      if (current == null) return;
       for (int i = 0; i < second.用語集Count; i++)
       {
         current.append無差別(second.用語棚[i]);
@@ -495,6 +496,7 @@ namespace 対訳ファイラー
         }
       }
       // Same as append無差別 above, but each source shelf is merged with duplicates removed.
+      if (current == null) return;
       for (int i = 0; i < second.用語集Count; i++)
       {
         current.append非重複(second.用語棚[i]);
@@ -520,8 +522,7 @@ namespace 対訳ファイラー
       }
       if (current != null)
       {
-        // This overload takes one pair and forwards it to append無差別, not append非重複.
-        current.append無差別(yg);
+        current.append非重複(yg);
       }
     }
 

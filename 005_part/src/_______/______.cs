@@ -272,7 +272,8 @@ namespace 対訳ファイラー {
                             buff += aLine;
                             continue;
                         }
-                        pp++;
+                        // pp is the last index written, so the clean-up keeps the translations read.
+                        if (res > pp) pp = res;
                     }
                     else
                     {

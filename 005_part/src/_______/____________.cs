@@ -188,7 +188,7 @@ namespace 対訳ファイラー {
 				// findTop ends the loop.
 				sst = str.Substring(ix,1); この点のチャンクの追加(str,ix,cg,sst);
 
-				sst = str.Substring(ix); この点のチャンクの追加(str,ix,cg,sst);
+				sst = str.Substring(ix); if (sst.Length > 1) この点のチャンクの追加(str,ix,cg,sst);
 				ix = jwb.findTop(str,ix);
 			}
 			用語対[] answer = new 用語対[cg.Count];

@@ -480,6 +480,7 @@ namespace 対訳ファイラー
 				MessageBox.Show(Path.GetFullPath(fName)+"\nを開けませんでした。", "TraTool", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return(false);
 			}
+			enc = reader.Encoding;
 
 			if (form!=null)  form.Enabled = false;
 			Application.DoEvents();

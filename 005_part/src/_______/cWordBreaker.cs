@@ -70,12 +70,12 @@ namespace 対訳ファイラー
 		}
 
 		/// <summary>
-		/// If no separator follows, this returns Length-1, not Length.
+		/// If no separator follows, this returns Length.
 		/// </summary>
 		public virtual int kugiri(string 原文,int pos)
 		{
 			int r=原文.IndexOfAny(punc.ToCharArray(),pos);
-			if( r<0 ) return 原文.Length-1;
+			if( r<0 ) return 原文.Length;
 			return r;
 		}
 
@@ -142,9 +142,9 @@ namespace 対訳ファイラー
 
 			
 		/// <summary>
-		/// A rough English stemmer. Words shorter than 4 characters are returned unchanged. "-ing",
-		/// "-ies" and "-ied" are removed only when the word is longer than 5, so "tries" becomes
-		/// "try" but "ties" stays.
+		/// A rough English stemmer. Words shorter than 4 characters are returned unchanged. "-ing" is
+		/// removed only when the word is longer than 5, "-ies" and "-ied" when it is longer than 4,
+		/// so "tries" becomes "try".
 		/// </summary>
 		public static string Normalize(string wd)
 		{
@@ -156,12 +156,12 @@ namespace 対訳ファイラー
 				a=TT(wd);
 				return a;
 			}
-			if( wd.Length > 5 && wd.EndsWith("ies") ) {
+			if( wd.Length > 4 && wd.EndsWith("ies") ) {
 				wd=wd.Substring(0,wd.Length-3)+"y";
 				a=wd;
 				return a;
 			}
-			if( wd.Length > 5 && wd.EndsWith("ied") ) {
+			if( wd.Length > 4 && wd.EndsWith("ied") ) {
 				wd=wd.Substring(0,wd.Length-3)+"y";
 				a=wd;
 				return a;
@@ -319,7 +319,7 @@ namespace 対訳ファイラー
 			// ＭＩＤＤＬＥ部分
 			end=SplitSubstring(end,カレット+expli_len,cursorPos);
 
-			selEnd=Count+1;	// 選択された単語の次の単語
+			selEnd=Count;	// 選択された単語の次の単語
 			
 			// ＡＦＴＥＲ部分
 			end=SplitSubstring(end,原文.Length,cursorPos);

@@ -44,7 +44,7 @@ namespace 対訳ファイラー
     /// <returns></returns>
     public bool Open(string fName)
     {
-      sr = null;
+      Close();
       try
       {
         if (!File.Exists(fName))
@@ -61,7 +61,7 @@ namespace 対訳ファイラー
       }
       catch (Exception)
       {
-        sr = null;
+        Close();
         fileName = null;
         return false;
       }

@@ -112,6 +112,7 @@ namespace 過去問ユニット
 			{
 				scroll.Maximum = 対訳.Count-1;
 				scroll.Value = 対訳.Count-1;
+				val = 対訳.Count-1;
 			}
 			原語表示.Text = 対訳.get用語対(val).原語;
 			訳語表示.Text = 対訳.get用語対(val).訳語;
@@ -307,6 +308,7 @@ namespace 過去問ユニット
 				{ // 先頭から disable だった。
 					return 0;
 				}
+				if( tango < 0 ) tango = src.Length;	// 区切りがなければ全体が単語
 				if(tango >= endlen)
 				{ // 途中にLinebrokeが来るような語尾はNG
 					losrc = losrc.Substring(0,tango);
@@ -318,7 +320,7 @@ namespace 過去問ユニット
 			}
 			if( src.Length >= endlen )
 			{
-				string effectivePart = src.Substring( src.Length - endlen );
+				string effectivePart = losrc.Substring( losrc.Length - endlen );
 				for(int j=0; j<tails.Length; j++)
 				{
 					if( effectivePart == tails[j] )
