@@ -52,11 +52,16 @@ namespace lantatia.Tests
 			主フォーム.メニュー(form, "menuSearch");
 			Assert.Equal(3, form.対訳.Current);
 			form.行移動(1);
-			部品<TextBox>("検索語").Text = "(ligand cell)surface";
+			探して紫に塗る("(ligand cell)surface", 3, "surface");
+		}
+
+		private void 探して紫に塗る(string 条件, int 行, string 語)
+		{
+			部品<TextBox>("検索語").Text = 条件;
 			主フォーム.メニュー(form, "menuSearch");
-			Assert.Equal(3, form.対訳.Current);
+			Assert.Equal(行, form.対訳.Current);
 			var 原文 = 部品<RichTextBox>("原文");
-			原文.Select(原文.Text.IndexOf("surface"), 1);
+			原文.Select(原文.Text.IndexOf(語), 1);
 			Assert.Equal(Color.FromArgb(128, 0, 255).ToArgb(), 原文.SelectionColor.ToArgb());
 		}
 
@@ -72,12 +77,7 @@ namespace lantatia.Tests
 			Assert.Equal("c2", 部品<JamaicanInterfaces.CReferenceText>("コメント").contentText.Text);
 			主フォーム.メニュー(form, "menuSearch");
 			Assert.Equal(0, form.対訳.Current);
-			部品<TextBox>("検索語").Text = "*ceptor";
-			主フォーム.メニュー(form, "menuSearch");
-			Assert.Equal(2, form.対訳.Current);
-			var 原文 = 部品<RichTextBox>("原文");
-			原文.Select(原文.Text.IndexOf("ceptor"), 1);
-			Assert.Equal(Color.FromArgb(128, 0, 255).ToArgb(), 原文.SelectionColor.ToArgb());
+			探して紫に塗る("*ceptor", 2, "ceptor");
 		}
 
 		[Fact]
